@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace Jalralio.Azure.Api
+{
+    public class Funder
+    {
+        public string Name { get; set; }
+        public double MinLoanSize { get; set; }
+        public double MaxLoanSize { get; set; }
+        public double LowInterestRate { get; set; }
+        public double HighInterestRate { get; set; }
+        public string LogoUrl { get; set; }
+    }
+    public static class JalralioFunders
+    {
+        /// <summary>
+        /// Any failure, network or deserialization, is swallowed and reported as null, so callers
+        /// must treat null as "could not load" rather than as an empty list.
+        /// </summary>
+        public static async Task<List<Funder>> GetFundersAsync()
+        {
+            try
+            {
+                // Unlike the loaders, this builds an absolute URL from BaseUrl and appends Http.Id
+                // as the last path segment.
+                return await Http.Get<List<Funder>>($"{Http.BaseUrl}funders/{Http.Id}");
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+    }
+
+}

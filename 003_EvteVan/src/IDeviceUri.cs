@@ -1,0 +1,10 @@
+namespace EvteVan
+{
+    /// <summary>
+    /// Platform code opens the device settings screen.
+    /// </summary>
+    public interface IDeviceUri
+    {
+        void OpenSettings();
+    }
+}

@@ -1,0 +1,10 @@
+namespace EvteVan
+{
+    public class IntercomMessenger
+    {
+
+        public IntercomMessenger()
+        {
+        }
+    }
+}

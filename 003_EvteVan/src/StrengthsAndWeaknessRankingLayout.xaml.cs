@@ -1,0 +1,16 @@
+using EvteVan;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace EvteVan
+{
+    [XamlFilePath("UI/Layouts/Business Plan/Operations/StrengthsAndWeaknessRankingLayout.xaml")]
+    public partial class StrengthsAndWeaknessRankingLayout : ScrollView
+    {
+        public StrengthsAndWeaknessRankingLayout()
+        {
+            // The caller must set BindingContext before the buttons and labels can bind.
+            InitializeComponent();
+        }
+    }
+}

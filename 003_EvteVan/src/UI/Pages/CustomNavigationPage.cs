@@ -1,0 +1,16 @@
+using EvteVan.UI;
+using EvteVan.UI.CustomViews;
+using Xamarin.Forms;
+
+namespace EvteVan.UI.Pages
+{
+    /// <summary>
+    /// Adds nothing yet to NavigationPage beyond passing the root page through.
+    /// </summary>
+    public class CustomNavigationPage : NavigationPage
+    {
+        public CustomNavigationPage(Page root) : base(root)
+        {
+        }
+    }
+}

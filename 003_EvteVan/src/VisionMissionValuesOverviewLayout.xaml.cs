@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using EvteVan.Helpers;
+using Jalralio.Common;
+using EvteVan.UI.Fragments;
+
+namespace EvteVan
+{
+	public partial class VisionMissionValuesOverviewLayout : ScrollView
+	{
+		public VisionMissionValuesOverviewLayout()
+		{
+			// Builds the XAML labels; Vision, Mission and SharedValues bind from BindingContext.
+			InitializeComponent();
+		}
+	}
+}
