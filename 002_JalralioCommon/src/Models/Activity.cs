@@ -62,7 +62,36 @@ namespace Jalralio.Common.Models
             StrengthsAndWeaknesses,
             AboutLender,
             AboutResource,
-            KeyPartnerships
+            KeyPartnerships,
+            // Steps named by the app's business-plan service and funding pages, after the
+            // numbered ones above so that those keep their values.
+            FundingLenders = 44,
+            CompanyInfo = 45,
+            Values = 46,
+            ValuesAnalysis = 47,
+            MissionAnalysis = 48,
+            PersonalCosts = 49,
+            PersonalRecapitulation = 50,
+            PersonalDebt = 51,
+            CompanyFundsRecapitulation = 52,
+            CustomerAnalysisCompetitiveAnalysis = 53,
+            CompetitiveAnalysis_analyzed = 54,
+            ProductionAndServices = 55,
+            BrandValues = 56,
+            OurTeam = 57,
+            KeyActivitiesDescrption = 58,
+            SelesAndSpendForecastProducts = 59,
+            SelesAndSpendForecastCompanyCosts = 60,
+            SelesAndSpendForecastCompanyAssets = 61,
+            SelesAndSpendForecastCompanyDebt = 62,
+            SelesAndSpendForecastCompanyFunds = 63,
+            SelesAndSpendForecastRecapitulation = 64,
+            MarketingMessage = 65,
+            Pricing = 66,
+            KeyPartnership = 67,
+            FUNDING_READ = 68,
+            RESOURCE_READ = 69,
+            MediaReviewLendersResources = 70
         }
 
         [JsonProperty("id")]

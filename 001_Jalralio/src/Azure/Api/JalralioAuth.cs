@@ -47,7 +47,7 @@ namespace Jalralio.Azure.Api
         {
             try
             {
-                return await Http.Get<UserProfile>(string.Format("{0}entrepreneur/profile/{1}", Http.BaseUrl, Http.Id));
+                return await Http.Get<UserProfile>(string.Format("entrepreneur/profile/{0}", Http.Id));
             }
             catch (Exception)
             {

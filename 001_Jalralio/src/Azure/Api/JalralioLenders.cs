@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Jalralio.Common.Models;
-using EvteVan.Components;
 using Newtonsoft.Json;
 using System.Text;
 

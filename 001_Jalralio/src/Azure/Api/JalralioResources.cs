@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Jalralio.Common.Models;
-using EvteVan.Components;
 using Newtonsoft.Json;
 using System.Text;
 using System.Net.Http;

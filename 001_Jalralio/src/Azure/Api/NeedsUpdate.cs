@@ -1,4 +1,3 @@
-using EvteVan.Components;
 using Newtonsoft.Json;
 using System;
 

@@ -1,5 +1,4 @@
 using Jalralio.Common.Models;
-using Jalralio.Common.Models.Validation;
 using Newtonsoft.Json;
 
 namespace Jalralio.Azure.Api

@@ -25,9 +25,8 @@ namespace Jalralio.Azure.Api
         {
             try
             {
-                // Unlike the loaders, this builds an absolute URL from BaseUrl and appends Http.Id
-                // as the last path segment.
-                return await Http.Get<List<Funder>>($"{Http.BaseUrl}funders/{Http.Id}");
+                // Http.Get prefixes BaseUrl; Http.Id is the last path segment.
+                return await Http.Get<List<Funder>>($"funders/{Http.Id}");
             }
             catch (Exception)
             {

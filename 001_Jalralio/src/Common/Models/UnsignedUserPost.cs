@@ -1,4 +1,3 @@
-using Jalralio.Common.Models.Validation;
 using Newtonsoft.Json;
 
 namespace Jalralio.Common.Models

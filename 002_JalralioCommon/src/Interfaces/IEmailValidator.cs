@@ -1,0 +1,7 @@
+namespace Jalralio.Common
+{
+    public interface IEmailValidator
+    {
+        bool IsEmailValid(string email);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalralio.Common.Interfaces
+{
+    public interface IHashy
+    {
+        byte[] NewSalt();
+
+        string Encrypt(string base64Password, byte[] salt);
+    }
+}
