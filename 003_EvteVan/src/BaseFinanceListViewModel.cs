@@ -11,8 +11,6 @@ using EvteVan.Helpers;
 using Jalralio.Common.Models;
 using Jalralio.Common;
 using EvteVan.ViewModels;
-using Jalralio.Common.Models.SimpleSteps;
-using Jalralio.Common.Analytics;
 using Jalralio.Common.enums;
 using System.Runtime.CompilerServices;
 

@@ -6,8 +6,6 @@ using System.Windows.Input;
 using Xamarin.Forms;
 using Jalralio.Common.Models;
 using EvteVan.ViewModels;
-using Jalralio.Common.Models.Utils;
-using EvteVan.Utils;
 
 namespace EvteVan
 {

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Jalralio.Azure.Api;
 using EvteVan.Helpers;
 using EvteVan.UI.Pages.Business_Plan.Business_Finance;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

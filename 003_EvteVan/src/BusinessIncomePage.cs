@@ -1,4 +1,3 @@
-using Jalralio.Common.Analytics;
 using EvteVan.Localization;
 using Xamarin.Forms;
 

@@ -7,9 +7,6 @@ using System.Windows.Input;
 using Jalralio.Common;
 using Jalralio.Common.enums;
 using Jalralio.Common.Models;
-using EvteVan.Cells;
-using EvteVan.Controls;
-using EvteVan.DataManager;
 using EvteVan.Helpers;
 using EvteVan.Localization;
 using EvteVan.Pages;
@@ -358,7 +355,7 @@ namespace EvteVan
 		/// Validates or persists the current step. A false result carries the localized message to
 		/// show, and the flow stays on the step.
 		/// </summary>
-		public override async Task<(bool isValid, string errorMessage)> SaveCurrentQuestion(SelectableItem selectedItem = null)
+		public override async Task<(bool Saved, string ErrorMessage)> SaveCurrentQuestion(SelectableItem selectedItem = null)
 		{
 			switch (CurrentIndex)
 			{

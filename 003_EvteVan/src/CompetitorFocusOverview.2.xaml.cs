@@ -7,8 +7,8 @@ namespace EvteVan
 	public partial class CompetitorFocusOverview : ScrollView
 	{
 		/// <summary>
-		/// Builds the overview from its XAML; the focus rows and their icons are all declared
-		/// there.
+		/// Builds the overview; InitializeComponent in CompetitorFocusOverview.xaml.cs declares the
+		/// focus rows and their icons in code.
 		/// </summary>
 		public CompetitorFocusOverview()
 		{

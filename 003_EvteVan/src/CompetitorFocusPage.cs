@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using System.Collections.Generic;
-using EvteVan.Cells;
 using System.Threading.Tasks;
 
 namespace EvteVan

@@ -1488,7 +1488,7 @@ namespace EvteVan
                     // A new list replaces the one cleared above, so OnPropertyChanged is needed
                     // for the view to pick it up. Groups are shown in the order price, service,
                     // quality, location, and any empty category gets no header.
-                    GroupedItems = new List<Jalralio.Common.Models.Grouping<string, SelectableItem>>();
+                    GroupedItems = new List<Grouping<string, SelectableItem>>();
                     if (price.Count != 0)
                     {
                         GroupedItems.Add(new Grouping<string, SelectableItem>(Localization.AppResources.CompetitorsComparisonCompetitiveList0, price));
@@ -1536,7 +1536,7 @@ namespace EvteVan
                         }
                     }
 
-                    GroupedItems = new List<Jalralio.Common.Models.Grouping<string, SelectableItem>>();
+                    GroupedItems = new List<Grouping<string, SelectableItem>>();
                     if (price.Count != 0)
                     {
                         GroupedItems.Add(new Grouping<string, SelectableItem>(Localization.AppResources.CompetitorsComparisonCompetitiveList0, price));
@@ -1584,7 +1584,7 @@ namespace EvteVan
                         }
                     }
 
-                    GroupedItems = new List<Jalralio.Common.Models.Grouping<string, SelectableItem>>();
+                    GroupedItems = new List<Grouping<string, SelectableItem>>();
                     if (price.Count != 0)
                     {
                         GroupedItems.Add(new Grouping<string, SelectableItem>(Localization.AppResources.CompetitorsComparisonCompetitiveList0, price));

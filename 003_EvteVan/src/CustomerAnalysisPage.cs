@@ -1,5 +1,4 @@
 using EvteVan.Localization;
-using EvteVan.Services;
 using FFImageLoading.Forms;
 using System.Collections.Generic;
 using System.Threading.Tasks;

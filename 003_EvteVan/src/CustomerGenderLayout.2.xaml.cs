@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Jalralio.Common;
 
 using Jalralio.Azure.Api;
-using EvteVan.Model;
 using Mixpanel;
 
 namespace EvteVan
@@ -36,6 +35,9 @@ namespace EvteVan
 		Frame allocationBackground;
 		Label allocationWarning;
 
+		// The older variant of this layout (its own constructor, allocation steps and handlers)
+		// repeats members of CustomerGenderLayout.xaml.cs and stays out of the build.
+#if CUSTOMER_GENDER_LAYOUT_OLD_VARIANT
 		/// <summary>
 		/// Index 0 is male, 1 female and 2 other; each share starts at 20 and moves in steps of 5.
 		/// </summary>
@@ -61,6 +63,8 @@ namespace EvteVan
 
              
     	}
+
+#endif
 
 		void InitializeComponent() {
 			Padding = new Thickness (20, widthOfIndicator, 20, 5);
@@ -338,6 +342,9 @@ namespace EvteVan
 		}
 
 
+		// The older variant of this layout (its own constructor, allocation steps and handlers)
+		// repeats members of CustomerGenderLayout.xaml.cs and stays out of the build.
+#if CUSTOMER_GENDER_LAYOUT_OLD_VARIANT
 		/// <summary>
 		/// Greys each minus button whose share is zero. The labels are then overwritten from
 		/// GenderCategories, replacing the translated text set when the views were built.
@@ -468,5 +475,6 @@ namespace EvteVan
 
 			otherBar.TranslationX = gender_allocations [2] * 1.5;
 		}
+#endif
 	}
 }

@@ -47,9 +47,9 @@ namespace EvteVan
 
             // Binds to the inherited BindingContext, so values pushed from the data object trigger
             // the change handlers below.
-            SetBinding(MaleValueProperty, nameof(JalralioData.MalePercentage));
-            SetBinding(FemaleValueProperty, nameof(JalralioData.FemalePercentage));
-            SetBinding(OtherValueProperty, nameof(JalralioData.OtherPercentage));
+            this.SetBinding(MaleValueProperty, nameof(JalralioData.MalePercentage));
+            this.SetBinding(FemaleValueProperty, nameof(JalralioData.FemalePercentage));
+            this.SetBinding(OtherValueProperty, nameof(JalralioData.OtherPercentage));
         }
 
         protected override void OnSizeAllocated(double width, double height)

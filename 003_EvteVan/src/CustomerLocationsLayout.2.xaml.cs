@@ -13,7 +13,7 @@ namespace EvteVan
         public static readonly BindableProperty ShortRideValueProperty =
             BindableProperty.Create("ShortRideValue", typeof(int), typeof(int), 0, BindingMode.TwoWay, null, HandleShortRideUpdate);
         public static readonly BindableProperty LongRideValueProperty =
-            BindableProperty.Create("ALongRideValue", typeof(int), typeof(int), 0, BindingMode.TwoWay, null, HandleLongRideUpdate);
+            BindableProperty.Create("LongRideValue", typeof(int), typeof(int), 0, BindingMode.TwoWay, null, HandleLongRideUpdate);
         public static readonly BindableProperty OnlineValueProperty =
             BindableProperty.Create("OnlineValue", typeof(int), typeof(int), 0, BindingMode.TwoWay, null, HandleOnlineUpdate);
     }

@@ -35,9 +35,9 @@ namespace EvteVan
         }
 
         // constants
-        private const double widthOfIndicator = 30;
+        internal const double widthOfIndicator = 30;
         private const double spacingFromGridToMinus = 35;
-        private const double halfWidthOfIndicator = 15;
+        internal const double halfWidthOfIndicator = 15;
 
         // Values will be expected from 0 to 100
 

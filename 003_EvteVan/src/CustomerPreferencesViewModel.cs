@@ -239,7 +239,7 @@ namespace EvteVan
         /// <summary>
         /// A false result carries the message to show and keeps the user on the current step.
         /// </summary>
-        public async override Task<(bool IsSuccessful, string Message)> SaveCurrentQuestion(SelectableItem selectedItem = null)
+        public async override Task<(bool Saved, string ErrorMessage)> SaveCurrentQuestion(SelectableItem selectedItem = null)
         {
             switch (CurrentIndex)
             {

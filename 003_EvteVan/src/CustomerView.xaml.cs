@@ -1,12 +1,10 @@
 using EvteVan.Helpers;
 using EvteVan.UI.Controls;
-using EvteVan.UI.Controls.BusinessCustomDetails;
 using Jalralio.Common;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MCustomer = EvteVan.Data.Customer;
 using static EvteVan.Localization.AppResources;
 
 namespace EvteVan

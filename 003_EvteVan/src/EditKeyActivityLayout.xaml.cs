@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using EvteVan.Models;
-using EvteVan.UI.CustomViewCell;
 
 namespace EvteVan
 {

@@ -1,7 +1,6 @@
 using EvteVan.Localization;
 using Xamarin.Forms;
 using Rg.Plugins.Popup.Pages;
-using EvteVan.Views.Layouts.Sections;
 using Jalralio.Common.Models;
 
 namespace EvteVan

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalralio.Common.Models;
-using Jalralio.Common.Serialize;
 using EvteVan.Localization;
 using EvteVan.ViewModels;
 
@@ -64,7 +63,7 @@ namespace EvteVan
             this.Name = keyActivity.Name;
         }
 
-        public override async Task<(bool Success, string Message)> SaveAsync()
+        public override async Task<(bool isSaved, string errorMessage)> SaveAsync()
         {
             // Both checks return the same message, including a missing name.
             if (SelectedItemName == -1)

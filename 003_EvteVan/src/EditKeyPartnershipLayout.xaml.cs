@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace EvteVan
 {
-	[XamlFilePath("UI/Layouts/Business Plan/Operations/EditKeyPartnershipLayout.xaml")]
 	public partial class EditKeyPartnershipLayout : Grid
 	{
 		public EditKeyPartnershipLayout()

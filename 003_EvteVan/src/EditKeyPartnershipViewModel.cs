@@ -78,7 +78,7 @@ namespace EvteVan
 			}
 		}
 
-		public override async Task<(bool successful, string errorMessage)> SaveAsync()
+		public override async Task<(bool isSaved, string errorMessage)> SaveAsync()
 		{
 			// -1 means no type chosen yet; this check comes before the name check, so a missing
 			// type is reported first.

@@ -3,10 +3,8 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using EvteVan.Services;
 using EvteVan.Localization;
 using Microsoft.AppCenter.Analytics;
-using Plugin.Settings;
 using Jalralio.Common.Models;
 using EvteVan.Pages;
 

@@ -258,7 +258,7 @@ public class EditProductViewModel : BasePopupViewModel
     }
     #endregion
 
-	public override async Task<(bool success, string message)> SaveAsync()
+	public override async Task<(bool isSaved, string errorMessage)> SaveAsync()
 	{
 		// An empty name counts as success with nothing saved, so the popup can close without
 		// adding a product.

@@ -1,5 +1,4 @@
 using Jalralio.Azure.Api;
-using Jalralio.Azure.Api.Auth;
 using EvteVan.Pages;
 using System;
 using System.Threading.Tasks;

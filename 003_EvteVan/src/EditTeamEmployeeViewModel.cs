@@ -105,7 +105,7 @@ namespace EvteVan
         /// Checks name, then education, then years. The first failure's message is returned and
         /// nothing is written to the member.
         /// </summary>
-        public override async Task<(bool success, string failReason)> SaveAsync()
+        public override async Task<(bool isSaved, string errorMessage)> SaveAsync()
         {
             if (string.IsNullOrEmpty(Name))
             {

@@ -11,7 +11,9 @@ namespace EvteVan
 		BusinessBudget = 10,
 		BusinessIncome = 11,
 		BusinessAssets = 12,
-		BusinessDebts = 13
+		BusinessDebts = 13,
+		New_InitialCost = 20,
+		New_OperatingCost = 21
 
 	}
 }

@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

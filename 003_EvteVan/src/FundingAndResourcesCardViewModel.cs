@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Jalralio.Azure.Api;
-using Jalralio.Common.Models.Activity;
 using EvteVan.Localization;
 using EvteVan.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

@@ -2,7 +2,6 @@ using System;
 using Jalralio.Azure;
 using EvteVan;
 using EvteVan.Helpers;
-using EvteVan.UI.Custom;
 using EvteVan.UI.Layouts.Resources;
 using FFImageLoading.Svg.Forms;
 using Xamarin.Forms;

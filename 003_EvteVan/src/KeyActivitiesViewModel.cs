@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalralio.Common.Models;
-using Jalralio.Common.Serialize;
 using Jalralio.Common.enums;
 using EvteVan.ViewModels;
 using System;

@@ -6,7 +6,6 @@ namespace EvteVan
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlFilePathAttribute("UI/Layouts/Business Plan/Operations/KeyPartnershipRow.xaml")]
     public partial class KeyPartnershipRow : Frame
     {
         public KeyPartnershipRow()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
-using EvteVan.CustomObjectClasses;
 using Xamarin.Forms.Xaml;
 using EvteVan.Localization;
 using EvteVan.Helpers;
@@ -10,7 +9,6 @@ using FFImageLoading.Forms;
 
 namespace EvteVan
 {
-	[XamlFilePath("UI/Layouts/Business Plan/Operations/KeyPartnershipsLayout.xaml")]
 	public partial class KeyPartnershipsLayout : Grid
 	{
 		//************************

@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using EvteVan.Localization;
+using EvteVan.UI.Cards;
 
 namespace EvteVan
 {

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvteVan.Helpers;
 using EvteVan.Localization;
-using EvteVan.UI.Custom;
 using Xamarin.Forms.Internals;
 using Jalralio.Common.enums;
 using Jalralio.Common.Models;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

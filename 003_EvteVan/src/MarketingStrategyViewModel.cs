@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using EvteVan.Localization;
 using System;
 using EvteVan.Helpers;
-using EvteVan.UI.Custom;
 using System.Runtime.CompilerServices;
 using Jalralio.Common.Models;
 

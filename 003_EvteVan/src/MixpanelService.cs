@@ -222,7 +222,7 @@ namespace EvteVan
         /// must serialize to a flat JSON object; a nested object or array value fails to
         /// deserialize.
         /// </summary>
-        public async Task<bool> SaveEvent(string eventName, object eventProperties, string distinctId, bool secondIntent = false)
+        public async Task<bool> SaveEvent(string eventName, object eventProperties, string distinctId, bool secondIntent = false, bool includeUserName = true)
         {
             if (!CrossConnectivity.Current.IsConnected)
             {
@@ -234,10 +234,12 @@ namespace EvteVan
             // Indexer rather than Add, because the retry from the overload above passes a
             // dictionary that already holds DistinctId.
             properties["DistinctId"] = distinctId;
+            if (includeUserName && App.ViewModel?.AuthStudent != null)
+                properties["UserName"] = App.ViewModel.AuthStudent.Email;
             var result = await Client.TrackAsync(eventName, properties);
             if (!result && !secondIntent)
             {
-                result = await SaveEvent(eventName, eventProperties, distinctId, true);
+                result = await SaveEvent(eventName, eventProperties, distinctId, true, includeUserName);
             }
             return result;
         }

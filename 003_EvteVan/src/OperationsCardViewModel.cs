@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Jalralio.Common;
 using EvteVan.Localization;
 using System.Threading.Tasks;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

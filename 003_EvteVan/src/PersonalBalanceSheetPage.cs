@@ -1,11 +1,7 @@
 using System;
 using Jalralio.Common.enums;
-using Jalralio.Common.interfaces.Utils;
-using EvteVan.Browser;
 using EvteVan.Helpers;
-using EvteVan.Popup;
 using EvteVan.UI.Layouts.Business_Plan.Personal_and_Business_Finance;
-using EvteVan.Utils;
 using EvteVan.ViewModels;
 using Xamarin.Forms;
 

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using EvteVan.Helpers;
 using EvteVan.Localization;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

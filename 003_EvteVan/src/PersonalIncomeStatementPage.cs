@@ -2,12 +2,8 @@ using Xamarin.Forms;
 using EvteVan.ViewModels;
 using EvteVan.UI.Layouts.Business_Plan.Personal_and_Business_Finance;
 using EvteVan.Helpers;
-using EvteVan.Popup;
-using EvteVan.Browser;
 using System;
-using EvteVan.Utils;
 using Jalralio.Common.enums;
-using Jalralio.Common.interfaces.Utils;
 
 namespace EvteVan
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvteVan.Extensions;
 using EvteVan.Helpers;
-using EvteVan.Helpers.DraggableList;
 using EvteVan.Localization;
 using EvteVan.Pages;
 using EvteVan.ViewModels;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Jalralio.Common;
 using Jalralio.Common.Models;
 using EvteVan.Helpers;
-using EvteVan.Helpers.DraggableList;
 using EvteVan.Localization;
 using EvteVan.ViewModels;
 using Microsoft.AppCenter.Crashes;
@@ -133,7 +132,7 @@ namespace EvteVan
             return BusinessPlan.IsPersonalValuesSectionComplete();
         }
 
-        public override async Task<(bool Success, string ErrorString)> SaveCurrentQuestion(SelectableItem selectedItem = null)
+        public override async Task<(bool Saved, string ErrorMessage)> SaveCurrentQuestion(SelectableItem selectedItem = null)
         {
             switch (CurrentIndex)
             {

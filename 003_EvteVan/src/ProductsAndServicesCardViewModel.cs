@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Jalralio.Common;
-using EvteVan.Browser;
 using EvteVan.Helpers;
 using Xamarin.Forms.Internals;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Jalralio.Common.models;
 using Jalralio.Common.Models;
 using EvteVan.Helpers;
 using EvteVan.Localization;

@@ -251,7 +251,7 @@ namespace EvteVan
 			return JalralioUtils.replaceCompanyName(title, BusinessPlan.CompanyInfo.Name);
 		}
 
-		public override async Task<(bool isSuccess, string infoMessage)> SaveCurrentQuestion(SelectableItem selectedItem = null)
+		public override async Task<(bool Saved, string ErrorMessage)> SaveCurrentQuestion(SelectableItem selectedItem = null)
 		{
 			switch (CurrentIndex)
 			{

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using EvteVan.Data;
 using EvteVan.Helpers;
 using EvteVan.Localization;
 using EvteVan.Pages;

@@ -1,5 +1,4 @@
 using System;
-using EvteVan.Tasks;
 using EvteVan.UI.Layouts.ViewCells;
 using Xamarin.Forms;
 

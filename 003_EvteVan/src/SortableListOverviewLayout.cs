@@ -1,5 +1,4 @@
 using Jalralio.Common;
-using EvteVan.Helpers.DraggableList;
 using Xamarin.Forms;
 
 namespace EvteVan

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace EvteVan
 {
-    [XamlFilePath("UI/Layouts/Business Plan/Operations/StrengthsAndWeaknessRankingLayout.xaml")]
     public partial class StrengthsAndWeaknessRankingLayout : ScrollView
     {
         public StrengthsAndWeaknessRankingLayout()

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Jalralio.Common.Helpers;
-using Jalralio.Common.models;
 using Jalralio.Common.Models;
 using EvteVan.Helpers;
 using EvteVan.Localization;
@@ -100,7 +98,7 @@ namespace EvteVan
             LoadCurrentQuestion();
         }
 
-        public override async Task<(bool isSuccess, string errorMessage)> SaveCurrentQuestion(SelectableItem selectedItem = null)
+        public override async Task<(bool Saved, string ErrorMessage)> SaveCurrentQuestion(SelectableItem selectedItem = null)
         {
             // Answers are written back only when saving the summary step. Leaving the ranking step
             // on its own changes nothing in the plan.

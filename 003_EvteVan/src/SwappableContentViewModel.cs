@@ -5,9 +5,7 @@ using System.Windows.Input;
 using EvteVan.Helpers;
 using EvteVan.ViewModels;
 using Xamarin.Forms;
-using EvteVan.AccountManagement;
 using EvteVan.Localization;
-using Jalralio.Common.Enum;
 
 namespace EvteVan
 {

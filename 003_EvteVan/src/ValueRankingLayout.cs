@@ -1,7 +1,6 @@
 using Jalralio.Common;
 using EvteVan.Extensions;
 using EvteVan.Helpers;
-using EvteVan.Helpers.DraggableList;
 using Xamarin.Forms;
 
 namespace EvteVan

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using Jalralio.Common;
 using EvteVan.Helpers;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

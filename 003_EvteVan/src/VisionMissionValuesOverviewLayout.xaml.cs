@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using EvteVan.Helpers;
 using Jalralio.Common;
-using EvteVan.UI.Fragments;
 
 namespace EvteVan
 {

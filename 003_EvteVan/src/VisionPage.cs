@@ -1,16 +1,10 @@
 using System.Collections.Generic;
 using Jalralio.Common.Models;
-using Jalralio.Common.Models.Utils;
 using EvteVan.ViewModels;
-using EvteVan.Utils;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Jalralio.Entities.ApiServces;
 using EvteVan.Helpers;
 using Jalralio.Common.enums;
-using EvteVan.UI.Views;
-using EvteVan.Utils.TypeConvertors;
-using Jalralio.Common.interfaces.Utils;
 
 namespace EvteVan
 {

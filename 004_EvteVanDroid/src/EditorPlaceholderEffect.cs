@@ -2,7 +2,7 @@ using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 using EvteVan.Views;
 
-[assembly: ResolutionGroupName("Effects")]
+[assembly: ResolutionGroupName("JalralioCommunity")]
 [assembly: ExportEffect(typeof(EvteVan.Droid.EditorPlaceholderEffect), "EditorPlaceholderEffect")]
 namespace EvteVan.Droid
 {

@@ -1,6 +1,5 @@
 using Android.Support.V4.View;
 using Android.Widget;
-using EvteVan.Carousel;
 using EvteVan.Droid;
 using System;
 using System.ComponentModel;

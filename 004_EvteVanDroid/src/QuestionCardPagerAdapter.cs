@@ -5,7 +5,6 @@ using Android.Support.V4.View;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using EvteVan.Carousel;
 using EvteVan.Helpers;
 using EvteVan.Localization;
 using System;

@@ -4,7 +4,6 @@ using Android.Support.V7.View.Menu;
 using Android.Views;
 using Android.Widget;
 using Jalralio.Azure.Api;
-using EvteVan.Gifts;
 using EvteVan.Helpers;
 using EvteVan.Localization;
 using FFImageLoading.Forms;

@@ -3,8 +3,6 @@ using Jalralio.Azure.Api;
 using EvteVan.ViewModels;
 using EvteVan.Helpers;
 using Xamarin.Forms;
-using EvteVan.Services;
-using Plugin.Settings.Abstractions;
 
 namespace EvteVan.Pages
 {

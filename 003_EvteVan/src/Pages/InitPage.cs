@@ -5,7 +5,6 @@ using Jalralio.Azure.Api;
 using Jalralio.Common.Models;
 using EvteVan.Helpers;
 using EvteVan.Localization;
-using EvteVan.Services;
 using EvteVan.ViewModels;
 using FFImageLoading.Forms;
 using Newtonsoft.Json;

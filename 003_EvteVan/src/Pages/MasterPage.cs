@@ -2,7 +2,6 @@ using Jalralio.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using EvteVan.Views;
-using EvteVan.Services;
 using Xamarin.Essentials;
 
 

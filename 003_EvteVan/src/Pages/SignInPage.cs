@@ -1,5 +1,3 @@
-using Jalralio.Azure.Api.Model;
-using Jalralio.Azure.Api.Services;
 using Jalralio.Common;
 using EvteVan.Extensions;
 using EvteVan.Helpers;

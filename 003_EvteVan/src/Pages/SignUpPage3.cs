@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EvteVan.CustomRenderer;
 using EvteVan.Helpers;
 using EvteVan.Localization;
 using EvteVan.UI;

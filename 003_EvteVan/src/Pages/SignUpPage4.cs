@@ -3,9 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using EvteVan.Views;
 using EvteVan.Helpers;
-using EvteVan.Services;
 using EvteVan.ViewModels;
-using Plugin.Settings.Abstractions;
 using EvteVan.Localization;
 
 namespace EvteVan.Pages

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Jalralio.Azure.Api;
 using Jalralio.Common.Models;
-using Jalralio.Common.Responses;
 using EvteVan.Localization;
 using Xamarin.Forms;
 

@@ -16,7 +16,6 @@ using EvteVan.UI.Pages.Popup_Pages;
 using Plugin.Connectivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using Settings = EvteVan.Helpers.Settings;
 
 namespace EvteVan.ViewModels
 {

@@ -1,10 +1,8 @@
-using Jalralio.Common.Helpers;
 using EvteVan.Helpers;
 using EvteVan.Localization;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Jalralio.Common.Services;
 using Jalralio.Common;
 
 namespace EvteVan.ViewModels
@@ -116,12 +114,11 @@ namespace EvteVan.ViewModels
                     break;
                 case 1:
                     // The mission is stored and queued only when it differs from the saved value,
-                    // so stepping through unchanged causes no upload. The section queued is
-                    // Vision, not a separate mission section.
+                    // so stepping through unchanged causes no upload.
                     if (Mission != BusinessPlan.Mission.CompanyMission)
                     {
                         BusinessPlan.Mission.CompanyMission = Mission;
-                        SecureStorageService.Instance.AddSectionToBeUploaded(enums.BpSection.Vision, true);
+                        SecureStorageService.Instance.AddSectionToBeUploaded(Jalralio.Common.enums.BpSection.Mission, true);
                     }
                     break;
             }

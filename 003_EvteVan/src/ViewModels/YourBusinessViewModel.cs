@@ -1,4 +1,3 @@
-using Jalralio.Common.Helpers;
 using Jalralio.Common.Models;
 using EvteVan.Helpers;
 using EvteVan.Localization;
@@ -9,7 +8,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.ComponentModel;
-using Jalralio.Common.Services;
 using Jalralio.Common;
 
 namespace EvteVan.ViewModels
@@ -218,7 +216,7 @@ namespace EvteVan.ViewModels
                     BusinessPlan.CompanyInfo.GrowthStage = GrowthStageCode?.Code ?? string.Empty;
                     // The section is queued on every pass through the overview, whether or not
                     // DataHasChanged was set.
-                    SecureStorageService.Instance.AddSectionToBeUploaded(enums.BpSection.CompanyInfo, true);
+                    SecureStorageService.Instance.AddSectionToBeUploaded(Jalralio.Common.enums.BpSection.CompanyInfo, true);
                     break;
             }
             return (true, string.Empty);

@@ -502,6 +502,7 @@ namespace Jalralio.Azure.Api
         {
             PasswordError,
             EmailError,
+            InvalidEmailAddress,
         }
         public static List<ErrorTypes> SingUpErrors { get; } = new List<ErrorTypes>();
     }

@@ -1,5 +1,6 @@
 using EvteVan.Localization;
 using Jalralio.Common;
+using EvteVan.ViewModels;
 
 namespace EvteVan.UI.Cards
 {

@@ -1,7 +1,6 @@
 using System;
 using EvteVan.Helpers;
 using EvteVan.Localization;
-using EvteVan.Networking.Services;
 using EvteVan.ViewModels.Funding;
 using Xamarin.Forms;
 using EvteVan.UI.Layouts;

@@ -1,5 +1,4 @@
 using EvteVan.UI;
-using EvteVan.UI.CustomViews;
 using Xamarin.Forms;
 
 namespace EvteVan.UI.Pages

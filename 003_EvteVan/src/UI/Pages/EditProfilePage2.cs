@@ -1,4 +1,3 @@
-using Acr.UserDialogs;
 using Jalralio.Azure.Api;
 using EvteVan.Helpers;
 using EvteVan.Localization;

@@ -3,7 +3,6 @@ using Jalralio.Common.Models;
 using EvteVan.Models;
 using Xamarin.Forms;
 using EvteVan.Helpers;
-using EvteVan.Services;
 using Jalralio.Azure.Api;
 
 namespace EvteVan.ViewModels.Filters

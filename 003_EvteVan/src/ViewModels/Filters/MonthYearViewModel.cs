@@ -2,7 +2,6 @@ using Jalralio.Azure.Api;
 using Jalralio.Common.Models;
 using EvteVan.Localization;
 using EvteVan.Models;
-using EvteVan.Services;
 using System;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;

@@ -4,7 +4,6 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using EvteVan.Helpers;
-using EvteVan.CustomRenderer;
 using EvteVan.Localization;
 
 namespace EvteVan.UI.Pages.Popup_Pages

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using EvteVan.Extensions;
 using Rg.Plugins.Popup.Pages;
 using EvteVan.Localization;
-using Jalralio.Common.ApiModels;
 using EvteVan.Helpers;
 
 namespace EvteVan.UI.Pages.Popup_Pages

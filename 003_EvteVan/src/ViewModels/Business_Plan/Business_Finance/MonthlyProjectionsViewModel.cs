@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using EvteVan.Localization;
 using EvteVan.Models;
-using EvteVan.Network;
 using Jalralio.Azure.Api;
 using Jalralio.Common.Models;
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using EvteVan.ViewModels.Business_Plan.Business_Finance;
-using Jalralio.Common.ApiModels;
 using EvteVan.Helpers;
 using EvteVan.Localization;
 using Xamarin.Forms;
