@@ -11,7 +11,7 @@ namespace EvteVan.Helpers {
         /// Fills both placeholders. A null, empty or whitespace-only company name falls back to the
         /// localized defaults. The message must not be null.
         /// </summary>
-        public static string replaceCompanyName(string message, string companyName) {
+        public static string replaceCompanyName(this string message, string companyName) {
             string returnString = message;
 
             if (companyName == null || companyName.Trim().Equals("")) {
