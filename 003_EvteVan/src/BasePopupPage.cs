@@ -8,6 +8,7 @@ using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using EvteVan.Localization;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using EvteVan.Helpers;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {
@@ -103,7 +104,7 @@ namespace EvteVan
             // The dots bind one way, so their index follows the carousel through CurrentIndex and
             // the updateDots handlers.
             dotControl.SetBinding(DotControl.CurrentIndexProperty, "CurrentIndex");
-            dotControl.SetBinding(DotControl.TotalDotsPorperty, "CardCount");
+            dotControl.SetBinding(DotControl.TotalDotsProperty, "CardCount");
             dotControl.SetBinding(DotControl.SelectedDotsColorProperty, "ColorBackground");
 
             switch (Device.RuntimePlatform)

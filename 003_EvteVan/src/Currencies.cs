@@ -48,6 +48,8 @@ namespace EvteVan
                 }
             }
 
+            // The callers are async methods, and a culture set there goes back to the caller's
+            // when they return, so it is also made the default that later work starts from.
             CultureInfo.CurrentCulture = culture;
             CultureInfo.DefaultThreadCurrentCulture = culture;
         }

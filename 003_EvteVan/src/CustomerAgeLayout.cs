@@ -77,8 +77,8 @@ namespace EvteVan
 
             slider.Effects.Add(Effect.Resolve("JalralioCommunity.GreenDualRangeEffect"));
 
-            slider.SetBinding(RangeSlider.LowerValueProperty, "LowerCustomerAge", BindingMode.OneWay);
-            slider.SetBinding(RangeSlider.UpperValueProperty, "UpperCustomerAge", BindingMode.OneWay);
+            slider.SetBinding(RangeSlider.LowerValueProperty, "LowerCustomerAge", BindingMode.TwoWay);
+            slider.SetBinding(RangeSlider.UpperValueProperty, "UpperCustomerAge", BindingMode.TwoWay);
             slider.SetBinding(RangeSlider.MaximumValueProperty, "UpperAgeMax", BindingMode.OneWay);
             // Children[5] is the right-aligned label added at line 72. The index follows the order
             // of Children.Add calls above, so inserting or reordering a child changes which view

@@ -14,7 +14,7 @@ namespace EvteVan
         /// <summary>
         /// Defaults to one dot so a control without a count still draws something.
         /// </summary>
-        public static readonly BindableProperty TotalDotsPorperty
+        public static readonly BindableProperty TotalDotsProperty
             = BindableProperty.Create(nameof(TotalDots), typeof(int), typeof(int), 1, BindingMode.TwoWay);
 
         public static readonly BindableProperty SelectedDotsColorProperty
@@ -43,8 +43,8 @@ namespace EvteVan
 
         public int TotalDots
         {
-            get => (int) GetValue(TotalDotsPorperty);
-            set => SetValue(TotalDotsPorperty, value);
+            get => (int) GetValue(TotalDotsProperty);
+            set => SetValue(TotalDotsProperty, value);
         }
 
         public DotControl()

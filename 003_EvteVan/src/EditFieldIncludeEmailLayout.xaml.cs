@@ -1,5 +1,6 @@
 using EvteVan.Helpers;
 using Xamarin.Forms;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

@@ -3,6 +3,7 @@ using EvteVan.Localization;
 using EvteVan.ViewModels.Funding;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using EvteVan.ViewModels;
 
 namespace EvteVan
 {

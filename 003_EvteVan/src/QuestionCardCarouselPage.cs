@@ -32,7 +32,7 @@ namespace EvteVan {
             CarouselControl.SetBinding (QuestionCardCarouselControl.ColorBackgroundProperty, "ColorBackground");
             CarouselControl.SetBinding (QuestionCardCarouselControl.QuestionSegmentControlSelectionProperty, "SelectedSegment", BindingMode.TwoWay);
 			dotControl.SetBinding (DotControl.CurrentIndexProperty, "CurrentIndex");
-            dotControl.SetBinding (DotControl.TotalDotsPorperty, "CardCount");
+            dotControl.SetBinding (DotControl.TotalDotsProperty, "CardCount");
             dotControl.SetBinding (DotControl.SelectedDotsColorProperty, "ColorBackground");
            
 // On iOS this sets the same top padding the container already has; Android keeps it unchanged.

@@ -82,8 +82,8 @@ namespace EvteVan
             bool success = false;
             try
             {
-                // The current password is hashed with the salt saved by the last reset on this
-                // phone, or with the new salt when none was saved.
+                // The current password is hashed with the account's salt: the one saved by the last
+                // reset on this phone, or none (an empty salt) for an account never reset.
                 IHashy hashy = ServiceContainer.Resolve<IHashy>(false);
                 byte[] salt = hashy.NewSalt();
                 string currentSalt = SecureStorageService.Instance.Salt;
@@ -91,7 +91,7 @@ namespace EvteVan
                 ResetPasswordPost payload = new ResetPasswordPost()
                 {
                     Email = App.ViewModel.AuthStudent.Email,
-                    CurrentHashedPass = hashy.Encrypt(JalralioAuth.Base64Encode(CurrentPassword), string.IsNullOrEmpty(currentSalt) ? salt : currentSalt.FromBase64String()),
+                    CurrentHashedPass = hashy.Encrypt(JalralioAuth.Base64Encode(CurrentPassword), string.IsNullOrEmpty(currentSalt) ? new byte[0] : currentSalt.FromBase64String()),
                     NewHashedPass = hashy.Encrypt(JalralioAuth.Base64Encode(NewPassword), salt),
                     NewSalt = HashyHash.ToBase64String(salt)
                 };

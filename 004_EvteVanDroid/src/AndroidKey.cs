@@ -4,6 +4,7 @@ using Android.Content;
 using Android.Content.PM;
 
 
+[assembly: Xamarin.Forms.Dependency(typeof(EvteVan.Droid.AndroidKey))]
 namespace EvteVan.Droid
 {
     public class AndroidKey : EvteVan.Interfaces.IAppKey

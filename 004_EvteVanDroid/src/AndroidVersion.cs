@@ -2,6 +2,7 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 
+[assembly: Xamarin.Forms.Dependency(typeof(EvteVan.Droid.AndroidVersion))]
 namespace EvteVan.Droid
 {
     public class AndroidVersion : EvteVan.Interfaces.IAppVersion

@@ -5,6 +5,7 @@ using Android.Widget;
 using System.ComponentModel;
 using System;
 
+[assembly: Xamarin.Forms.ExportEffect(typeof(ButtonStyleEffect), "ButtonStyleEffect")]
 namespace EvteVan.Droid
 {
     /// <summary>

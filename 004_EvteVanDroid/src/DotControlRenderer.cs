@@ -3,7 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using EvteVan.Droid;
 
-[assembly: ExportRenderer(typeof(DotControl), typeof(DotControlRenderer))]
+[assembly: ExportRenderer(typeof(EvteVan.DotControl), typeof(DotControlRenderer))]
 namespace EvteVan.Droid
 {
     /// <summary>

@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(NavigationPage), typeof(EvteVan.Droid.NavigationPageRendererDroid))]
 namespace EvteVan.Droid
 {
     public class NavigationPageRendererDroid : NavigationPageRenderer

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Linq;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(EvteVan.QuestionCardCarouselControl), typeof(QuestionCardCarouselRenderer))]
 namespace EvteVan.Droid
 {
     /// <summary>

@@ -32,7 +32,7 @@ namespace Xamarin.RangeSlider.Forms
             BindableProperty.Create(nameof(MinimumValue), typeof(float), typeof(RangeSlider), 0f, propertyChanged: RangeChanged);
 
         public static readonly BindableProperty MaximumValueProperty =
-            BindableProperty.Create(nameof(MaximumValue), typeof(float), typeof(RangeSlider), 100f, propertyChanged: RangeChanged);
+            BindableProperty.Create(nameof(MaximumValue), typeof(float), typeof(RangeSlider), float.MaxValue, propertyChanged: RangeChanged);
 
         public static readonly BindableProperty LowerValueProperty =
             BindableProperty.Create(nameof(LowerValue), typeof(float), typeof(RangeSlider), 0f, coerceValue: CoerceLower);
