@@ -1,63 +1,29 @@
-// Stands in for the phone: starts the app's launcher activity on one main loop, points the API at the setting
-// JALRALIO_BASE_URL, prints the screen once the app has settled, and plays the touches read from standard input:
-// tap N, type N text, pick N i, back, answer text, screen, quit.
+// The start: plays the phone (see Phone.cs) with the touches read from standard input, one a line, and prints the
+// screen after each; it stops at quit, which sends the app to sleep, or at the end of its input.
 using System;
-using System.Linq;
-using System.Reflection;
-using System.Threading;
-using Android.App;
-using Rg.Plugins.Popup.Services;
-using Xamarin.Forms;
-using Xamarin.Forms.Platform.Android;
-using AlertDialog = Android.Support.V7.App.AlertDialog;
-using Application = Xamarin.Forms.Application;
 
-namespace Device
+namespace DeviceStandIn
 {
     static class Program
     {
-        static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(200);
-        static readonly TimeSpan Cap = TimeSpan.FromSeconds(20);
-        static readonly MainLoop loop = new MainLoop();
-        static readonly Screen screen = new Screen();
-        static Activity activity;
-
         static int Main()
         {
-            SynchronizationContext.SetSynchronizationContext(loop);
-            var launcher = Assembly.Load("EvteVan.Droid").GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            var phone = new Phone();
             try {
-                loop.Post(_ => {
-                    activity = (Activity)Activator.CreateInstance(launcher);
-                    activity.PerformCreate(null);
-                    string baseUrl = Environment.GetEnvironmentVariable("JALRALIO_BASE_URL");
-                    if (!string.IsNullOrEmpty(baseUrl))
-                        Jalralio.Azure.Api.Http.BaseUrl = baseUrl;
-                    activity.PerformStart();
-                }, null);
-                Settle();
-                Console.Write(screen.Print());
+                Console.Write(phone.Start(Environment.GetEnvironmentVariable("JALRALIO_BASE_URL")));
                 for (string line; (line = Console.ReadLine()) != null;) {
                     line = line.Trim();
                     if (line == "")
                         continue;
                     Console.WriteLine("> " + line);
                     if (line == "quit") {
-                        loop.Post(_ => activity.PerformStop(), null);
-                        Settle();
+                        phone.Quit();
                         return 0;
                     }
-                    string error = null;
-                    bool closed = false;
-                    loop.Post(_ => error = Run(line, out closed), null);
-                    Settle();
-                    if (error != null)
-                        Console.WriteLine("? " + error);
-                    if (closed) {
-                        Console.WriteLine("(the app closed)");
+                    string shown = phone.Do(line);
+                    Console.Write(shown);
+                    if (shown.StartsWith("(the app closed)"))
                         return 0;
-                    }
-                    Console.Write(screen.Print());
                 }
                 return 0;
             }
@@ -65,73 +31,6 @@ namespace Device
                 Console.WriteLine("(the app crashed) " + e);
                 return 1;
             }
-        }
-
-        // Runs the loop until the app has settled: it was idle for a quiet spell and the platform had nothing new
-        // to put on screen; or until the cap.
-        static void Settle()
-        {
-            var end = DateTime.UtcNow + Cap;
-            do
-                loop.RunUntilIdle(Quiet, end);
-            while (Platform.Refresh() && DateTime.UtcNow < end);
-        }
-
-        // One command; returns what was wrong with it, or null.
-        static string Run(string line, out bool closed)
-        {
-            closed = false;
-            var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-            int.TryParse(words.ElementAtOrDefault(1), out int number);
-            switch (words[0]) {
-                case "screen":
-                    return null;
-                case "tap":
-                    var tap = screen.Tap(number);
-                    tap?.Invoke();
-                    return tap == null ? $"nothing to tap at {number}" : null;
-                case "type":
-                    var type = words.Length == 3 ? screen.Type(number) : null;
-                    type?.Invoke(words[2]);
-                    return type == null ? $"nothing to type into at {number}" : null;
-                case "pick":
-                    var pick = int.TryParse(words.ElementAtOrDefault(2), out int index) ? screen.Pick(number) : null;
-                    pick?.Invoke(index);
-                    return pick == null ? $"nothing to pick from at {number}" : null;
-                case "answer" when words.Length > 1:
-                    string answer = line.Substring(line.IndexOf(' ') + 1).Trim();
-                    return AlertDialog.Showing.LastOrDefault()?.Answer(answer) == true ? null : "no open alert takes that answer";
-                case "back":
-                    closed = !Back();
-                    if (closed)
-                        activity.PerformStop();
-                    return null;
-                default:
-                    return "unknown command: " + line;
-            }
-        }
-
-        // The hardware back: closes a dialog, a popup, a modal page or the side menu, else the page handles it;
-        // false when nothing did, and the app leaves the screen.
-        static bool Back()
-        {
-            if (AlertDialog.Showing.LastOrDefault() is AlertDialog dialog) {
-                dialog.Cancel();
-                return true;
-            }
-            if (PopupNavigation.Instance.SendBackButtonPressed())
-                return true;
-            var app = Application.Current;
-            if (app.NavigationProxy.ModalStack.LastOrDefault() is Page modal) {
-                if (!modal.SendBackButtonPressed())
-                    app.MainPage.Navigation.PopModalAsync();
-                return true;
-            }
-            if (Platform.OnScreen(app.MainPage).OfType<MasterDetailPage>().FirstOrDefault(m => m.IsPresented) is MasterDetailPage menu) {
-                menu.IsPresented = false;
-                return true;
-            }
-            return app.MainPage.SendBackButtonPressed();
         }
     }
 }

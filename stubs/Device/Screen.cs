@@ -20,7 +20,7 @@ using ListView = Xamarin.Forms.ListView;
 using Switch = Xamarin.Forms.Switch;
 using View = Xamarin.Forms.View;
 
-namespace Device
+namespace DeviceStandIn
 {
     sealed class Screen
     {

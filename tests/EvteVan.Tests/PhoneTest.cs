@@ -1,0 +1,72 @@
+// Drives the app as a user would: the device stand-in (stubs/Device) starts it through MainActivity on the
+// Android stand-in, against the backend stand-in of ServerFixture, and plays touches on the printed screen.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using DeviceStandIn;
+using EvteVan.Helpers;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace EvteVan.Tests
+{
+    [Collection("server")]
+    public abstract class PhoneTest
+    {
+        protected static readonly string DataDir = Path.Combine(Path.GetTempPath(), "evtevan-tests-" + Environment.ProcessId);
+        protected readonly ServerFixture Server;
+        protected Phone Phone;
+        protected string Screen;
+
+        protected PhoneTest(ServerFixture server)
+        {
+            Server = server;
+            Environment.SetEnvironmentVariable("EVTEVAN_DATA_DIR", DataDir);
+        }
+
+        // A fresh install: no stored sign-in, plan or activity records; then the app's start.
+        protected string Install()
+        {
+            if (Directory.Exists(DataDir))
+                foreach (var file in Directory.GetFiles(DataDir).Where(f => !f.EndsWith(".db3")))
+                    File.Delete(file);
+            Launch();
+            // The database stays open for the whole process, so its records are purged instead.
+            LocalDbHelper.Instance.PurgeActivitiesDatabase();
+            return Screen;
+        }
+
+        // The app's start, keeping what an earlier start stored.
+        protected string Launch()
+        {
+            Phone = new Phone();
+            return Screen = Phone.Start(Server.BaseUrl);
+        }
+
+        protected string Do(string command) => Screen = Phone.Do(command);
+
+        // The number of the first line on screen that holds the text.
+        protected int Line(string text)
+        {
+            var match = Regex.Matches(Screen, @"^(\d+)\. (.*)$", RegexOptions.Multiline).FirstOrDefault(m => m.Groups[2].Value.Contains(text));
+            Assert.True(match != null, $"'{text}' is not on screen:\n{Screen}");
+            return int.Parse(match.Groups[1].Value);
+        }
+
+        // Taps the line that holds the text, or the tappable area around it.
+        protected string Tap(string text)
+        {
+            int line = Line(text);
+            var lines = Regex.Matches(Screen, @"^(\d+)\. (.*)$", RegexOptions.Multiline).ToDictionary(m => int.Parse(m.Groups[1].Value), m => m.Groups[2].Value);
+            if (lines[line].StartsWith("label:") && !lines[line].EndsWith("[tap]"))
+                line = Enumerable.Range(1, line - 1).Reverse().FirstOrDefault(n => lines[n] == "area: [tap]", line);
+            return Do($"tap {line}");
+        }
+
+        protected string Type(string field, string text) => Do($"type {Line(field)} {text}");
+
+        protected string Answer(string button) => Do($"answer {button}");
+    }
+}
