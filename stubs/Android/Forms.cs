@@ -35,8 +35,7 @@ namespace Xamarin.Forms
         {
             bool first = Context == null;
             Context = activity;
-            if (first)
-                Xamarin.Forms.Platform.Android.Platform.Init(flags);
+            Xamarin.Forms.Platform.Android.Platform.Init(flags, first);
         }
     }
 }

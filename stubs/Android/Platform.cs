@@ -41,10 +41,13 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
-        internal static void Init(string[] flags)
+        // The main loop is the caller's at each start; the rest is installed once.
+        internal static void Init(string[] flags, bool first)
         {
             mainLoop = SynchronizationContext.Current ?? throw new InvalidOperationException("Forms.Init runs on the main loop.");
             mainThread = Thread.CurrentThread;
+            if (!first)
+                return;
             Device.SetFlags(flags);
             Device.PlatformServices = new Services();
             Device.Info = new ScreenInfo();
@@ -52,6 +55,10 @@ namespace Xamarin.Forms.Platform.Android
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(new SystemResources());
             DependencyService.RegisterSingleton<IDeserializer>(new Deserializer());
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
+            // The app's [assembly: Dependency] services, also when DependencyService was already used before.
+            var register = typeof(DependencyService).GetMethods().Single(m => m.Name == "Register" && m.GetGenericArguments().Length == 1);
+            foreach (var dependency in AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetCustomAttributesData()).Where(d => d.AttributeType == typeof(DependencyAttribute)))
+                register.MakeGenericMethod((Type)dependency.ConstructorArguments[0].Value).Invoke(null, null);
 
             // Alerts, action sheets and prompts are dialogs: `answer` presses a button, back cancels.
             MessagingCenter.Subscribe<Page, AlertArguments>(shown, Page.AlertSignalName, (_, a) =>

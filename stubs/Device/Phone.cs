@@ -29,6 +29,10 @@ namespace DeviceStandIn
             SynchronizationContext.SetSynchronizationContext(loop);
             var launcher = Assembly.Load("EvteVan.Droid").GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             loop.Post(_ => {
+                // A new start of the app: nothing of an earlier one's window stays on the glass.
+                AlertDialog.Showing.Clear();
+                while (PopupNavigation.Instance.PopupStack.Count > 0)
+                    PopupNavigation.PopAsync(false);
                 activity = (Activity)Activator.CreateInstance(launcher);
                 activity.PerformCreate(null);
                 if (!string.IsNullOrEmpty(baseUrl))

@@ -42,6 +42,9 @@ namespace DeviceStandIn
                     Header(0, $"== {title}{(Application.Current.NavigationProxy.ModalStack.Count > 0 ? " (modal)" : "")} ==");
                 foreach (var item in Platform.OnScreen(roots[i]).OfType<Page>().SelectMany(p => p.ToolbarItems).ToList())
                     Line(0, "toolbar", item.Text, () => ((IMenuItemController)item).Activate());
+                // The navigation bar's menu button opens the side menu.
+                foreach (var menu in Platform.OnScreen(roots[i]).OfType<MasterDetailPage>().Where(m => !m.IsPresented).ToList())
+                    Line(0, "toolbar", "menu", () => menu.IsPresented = true);
                 Show(roots[i], 0);
             }
             foreach (var dialog in AlertDialog.Showing) {

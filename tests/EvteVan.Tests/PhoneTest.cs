@@ -50,23 +50,50 @@ namespace EvteVan.Tests
         // The number of the first line on screen that holds the text.
         protected int Line(string text)
         {
-            var match = Regex.Matches(Screen, @"^(\d+)\. (.*)$", RegexOptions.Multiline).FirstOrDefault(m => m.Groups[2].Value.Contains(text));
+            var match = Regex.Matches(Screen, @"^\s*(\d+)\. (.*)$", RegexOptions.Multiline).FirstOrDefault(m => m.Groups[2].Value.Contains(text));
             Assert.True(match != null, $"'{text}' is not on screen:\n{Screen}");
             return int.Parse(match.Groups[1].Value);
         }
 
-        // Taps the line that holds the text, or the tappable area around it.
+        // Taps the line that holds the text, or the tappable area or list row around it.
         protected string Tap(string text)
         {
             int line = Line(text);
-            var lines = Regex.Matches(Screen, @"^(\d+)\. (.*)$", RegexOptions.Multiline).ToDictionary(m => int.Parse(m.Groups[1].Value), m => m.Groups[2].Value);
+            var lines = Regex.Matches(Screen, @"^\s*(\d+)\. (.*)$", RegexOptions.Multiline).ToDictionary(m => int.Parse(m.Groups[1].Value), m => m.Groups[2].Value);
             if (lines[line].StartsWith("label:") && !lines[line].EndsWith("[tap]"))
-                line = Enumerable.Range(1, line - 1).Reverse().FirstOrDefault(n => lines[n] == "area: [tap]", line);
+                line = Enumerable.Range(1, line - 1).Reverse().FirstOrDefault(n => lines[n] == "area: [tap]" || lines[n].StartsWith("row:"), line);
             return Do($"tap {line}");
         }
 
         protected string Type(string field, string text) => Do($"type {Line(field)} {text}");
 
         protected string Answer(string button) => Do($"answer {button}");
+
+        // An account made on the server, as sign-up makes it.
+        protected static string NewAccount(string password = "Secret123")
+        {
+            var email = $"owner{Guid.NewGuid():N}@example.com";
+            Assert.True(Jalralio.Azure.Api.JalralioAuth.SignUpAsync(email, password).GetAwaiter().GetResult());
+            return email;
+        }
+
+        // A fresh install, then sign-in through the sign-in page.
+        protected string SignIn(string email, string password = "Secret123")
+        {
+            Install();
+            Tap("Log in");
+            Type("Email", email);
+            Type("Password", password);
+            return Tap("LOG IN");
+        }
+
+        // Opens an entry of the side menu.
+        protected string Menu(string entry)
+        {
+            if (Screen.Contains("-- popup:"))
+                Do("back");
+            Tap("toolbar: menu");
+            return Tap(entry);
+        }
     }
 }

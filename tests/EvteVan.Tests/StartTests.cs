@@ -22,5 +22,17 @@ namespace EvteVan.Tests
             Tap("Get started");
             Assert.Contains("SignUp", Screen.Split('\n')[0]);
         }
+
+        [Fact]
+        public void TappingACardsButtonOpensItsPageThroughTheCardPagerAdapter()
+        {
+            SignIn(NewAccount());
+            Menu("Business Plan");
+            Tap("Vision, Mission and Values");
+            Assert.Contains("1. toolbar: menu\npage 1 (current)", Screen);
+
+            Tap("START");
+            Assert.StartsWith("== Your Business ==", Screen);
+        }
     }
 }
