@@ -172,13 +172,20 @@ namespace EvteVan
         {
             // Video questions take precedence; modal questions are checked only when there are no
             // video questions.
-            if (await JalralioQuestions.ShowVideoQuestions())
+            try
             {
-                ViewModel.DisplayQuestionsSectionWithVideo();
+                if (await JalralioQuestions.ShowVideoQuestions())
+                {
+                    ViewModel.DisplayQuestionsSectionWithVideo();
+                }
+                else if (await JalralioQuestions.ShowModalQuestions())
+                {
+                    await ViewModel.DisplayQuestionsPage();
+                }
             }
-            else if (await JalralioQuestions.ShowModalQuestions())
+            catch (UpdateException)
             {
-                await ViewModel.DisplayQuestionsPage();
+                UpdateAlert.ShowAlert();
             }
         }
     }

@@ -28,7 +28,6 @@ namespace JalralioServer
             var app = WebApplication.CreateBuilder(args).Build();
             var store = new Store();
             var gate = new SemaphoreSlim(1);
-            var minVersion = app.Configuration["min-version"];
             var open = new HashSet<string> { "/users/sign_in.json", "/users/sign_up.json", "/users/sign_out.json", "/users/password",
                 "/auth/reset-password", "/social_media_token.json", "/registration_social_media_token.json", "/unsigned_user.json" };
 
@@ -39,7 +38,7 @@ namespace JalralioServer
                 await gate.WaitAsync();
                 try
                 {
-                    if (minVersion != null)
+                    if (app.Configuration["min-version"] is string minVersion)
                         c.Response.Headers["X-Jalralio-Min-Version"] = minVersion;
                     string token = c.Request.Query["auth_token"].FirstOrDefault() ?? c.Request.Query["Authorization"].FirstOrDefault() ?? "";
                     if (store.Tokens.TryGetValue(token, out var user))
@@ -155,7 +154,8 @@ namespace JalralioServer
                 if (id != Sid(c))
                     return Results.StatusCode(403);
                 var student = Student(c);
-                Store.Merge(student, await Body(c), true, "password", "authentication_token", "company_id", "email", "created_at");
+                // The ZIP code, currency and question date have calls of their own.
+                Store.Merge(student, await Body(c), true, "password", "authentication_token", "company_id", "email", "created_at", "zip_code", "currency_code", "last_date_question");
                 student["updated_at"] = DateTime.UtcNow;
                 return Json(student);
             });

@@ -24,6 +24,12 @@ namespace EvteVan.Tests
 
         public string BaseUrl { get; private set; }
 
+        // The server's --min-version setting, changed while it runs; null for none.
+        public string MinVersion
+        {
+            set => server.Configuration["min-version"] = value;
+        }
+
         public async Task InitializeAsync()
         {
             // Http builds its client from Forms' Device.RuntimePlatform and DependencyService, which

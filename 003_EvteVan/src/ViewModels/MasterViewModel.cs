@@ -33,14 +33,15 @@ namespace EvteVan.ViewModels
 
         /// <summary>
         /// Static pages are shared by every instance. The login page is compared by reference
-        /// against the modal stack in IsLoggedIn and Logout.
+        /// against the modal stack in IsLoggedIn and Logout. The overview and profile pages are
+        /// each instance's own, as a page can be the detail of one master-detail page only.
         /// </summary>
         static NavigationPage loginPage = new NavigationPage (new InitPage ()) {
             BarTextColor = Color.White,
             BarBackgroundColor = JalralioColors.JalralioGreen,
         };
 
-        static NavigationPage overviewPage = new CustomNavigationPage (new JalralioOverviewPage ()) {
+        NavigationPage overviewPage = new CustomNavigationPage (new JalralioOverviewPage ()) {
             BarTextColor = Color.White,
             BarBackgroundColor = JalralioColors.JalralioGreen
         };
@@ -50,7 +51,7 @@ namespace EvteVan.ViewModels
             BarBackgroundColor = JalralioColors.JalralioGreen,
         };
 
-        static NavigationPage editProfilePage = new NavigationPage (new EditProfilePage ()) {
+        NavigationPage editProfilePage = new NavigationPage (new EditProfilePage ()) {
             BarTextColor = Color.White,
             BarBackgroundColor = JalralioColors.JalralioGreen
         };

@@ -34,13 +34,13 @@ namespace Jalralio.Azure.Api
 
         public static void Logout()
         {
-            Http.Id = Guid.Empty;
-            Http.AuthToken = string.Empty;
             try
             {
-                Http.Instance.DeleteAsync(Http.BaseUrl + "users/sign_out.json");
+                Http.Instance.DeleteAsync(Http.AppendAuthToken(Http.BaseUrl + "users/sign_out.json"));
             }
             catch (Exception) { }
+            Http.Id = Guid.Empty;
+            Http.AuthToken = string.Empty;
         }
 
         public static async Task<UserProfile> GetEntreprenuerProfile()
