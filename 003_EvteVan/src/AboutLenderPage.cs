@@ -122,8 +122,8 @@ namespace EvteVan
                 activity.Completed = DateTime.UtcNow.ToString("yyyy-MM-dd");
                 await JalralioBusinessPlan.UpdateActivity(activity);
 
-                // Any type other than FundingLenders links the user to a resource.
-                if (type == Jalralio.Common.Models.Activity.ActivityType.FundingLenders)
+                // A lender's card reads FUNDING_READ; any other type links the user to a resource.
+                if (type == Jalralio.Common.Models.Activity.ActivityType.FUNDING_READ)
                 {
                     await JalralioLenders.CreateStudentLender(studentId, CardViewModel.IdLenderOrResourceInCard());
                 }

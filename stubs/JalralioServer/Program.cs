@@ -354,6 +354,8 @@ namespace JalralioServer
                 bool show = AllQuestions().Any(q => !Answered(c, q)) && (last == null || DateTime.UtcNow - last > TimeSpan.FromDays(7));
                 return show ? Results.Ok() : Results.NotFound();
             });
+            // What it stored, for tests that host it in-process.
+            ((IApplicationBuilder)app).Properties["store"] = store;
             return app;
         }
 

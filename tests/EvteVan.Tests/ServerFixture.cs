@@ -39,6 +39,9 @@ namespace EvteVan.Tests
 
         public Task DisposeAsync() => server.StopAsync();
 
+        // The rows the server stored.
+        public JalralioServer.Store Store => (JalralioServer.Store)((IApplicationBuilder)server).Properties["store"];
+
         public class Platform : DispatchProxy
         {
             protected override object Invoke(MethodInfo method, object[] args) => method.Name switch

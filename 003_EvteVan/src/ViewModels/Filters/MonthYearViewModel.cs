@@ -21,7 +21,12 @@ namespace EvteVan.ViewModels.Filters
         public string FieldValue
         {
             get { return fieldValue; }
-            set { RaiseAndUpdate(ref fieldValue, value); }
+            set
+            {
+                RaiseAndUpdate(ref fieldValue, value);
+                IsValid = IsValidDate(value);
+                ShowErrorMessage = !IsValid;
+            }
         }
 
         /// <summary>

@@ -16,7 +16,6 @@ namespace EvteVan.UI.Layouts.Filters
 
 		Entry entry;
 		Label validationMessage;
-		DatePicker datePicker;
 
 		string defaultFieldValue;
 
@@ -58,16 +57,7 @@ namespace EvteVan.UI.Layouts.Filters
 				}
 			};
 
-			// Dates later than the moment the picker is built cannot be chosen; the limit is not
-			// moved forward while the field stays open.
-			datePicker = new DatePicker
-			{
-				MaximumDate = DateTime.Now,
-				Format = "MM/yyyy",
-				FontSize = fontSize
-			};
-
-			datePicker.SetBinding(DatePicker.DateProperty, "FieldValue");
+			entry.SetBinding(Entry.TextProperty, "FieldValue", BindingMode.TwoWay);
 
 			validationMessage = new Label
 			{
@@ -78,9 +68,8 @@ namespace EvteVan.UI.Layouts.Filters
 
 			validationMessage.SetBinding(IsVisibleProperty, "ShowErrorMessage");
 
-			// Only the picker is placed in the grid; the masked entry and the validation label are
-			// created and bound but never added as children.
-			Children.Add (datePicker, 0, 0);
+			Children.Add (entry, 0, 0);
+			Children.Add (validationMessage, 0, 1);
 		}
 
 		public override BaseFieldViewModel ViewModel {

@@ -193,12 +193,12 @@ namespace EvteVan.UI.Layouts.Resources
 								}
 
 								// This second SetFieldValue runs on the same field again, so for
-								// every field except "undocumented" it writes FilterValue over the
-								// first call's value.
+								// every field except "undocumented" and "zip_code" it writes
+								// FilterValue over the first call's value.
 								EachFieldLayout = FilterFieldLayout.PopupField;
 								if (EachFieldLayout != null)
 								{
-									EachFieldLayout.SetFieldValue(FieldName.Equals("undocumented") ? App.ViewModel.AppUserSettings?.UndocumentedCode ?? "" : FilterValue);
+									EachFieldLayout.SetFieldValue(FieldName.Equals("undocumented") ? App.ViewModel.AppUserSettings?.UndocumentedCode ?? "" : FieldName.Equals("zip_code") ? App.ViewModel.AppUserSettings?.LocationCode ?? "" : FilterValue);
 								}
 								// The label shows the display form (asCode false), not the code;
 								// null or empty brings back the "tap to select" placeholder.
