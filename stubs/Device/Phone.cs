@@ -2,6 +2,7 @@
 // JALRALIO_BASE_URL, and plays touches on the screen: tap N, type N text, pick N i, back, answer text, screen.
 // Program reads the touches from standard input; tests drive the same phone.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -27,6 +28,8 @@ namespace DeviceStandIn
         public string Start(string baseUrl)
         {
             SynchronizationContext.SetSynchronizationContext(loop);
+            // The phone's language, which .NET on the phone follows.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
             var launcher = Assembly.Load("EvteVan.Droid").GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             loop.Post(_ => {
                 // A new start of the app: nothing of an earlier one's window stays on the glass.
