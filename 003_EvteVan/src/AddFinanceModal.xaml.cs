@@ -233,8 +233,8 @@ namespace EvteVan
 				this.Model.DollarValue = 0;
 			}
 
-			// Personal assets and debts have no frequency, so it is forced to Fixed.
-			if (Model.TypeOfFinance == FinanceType.PersonalAssets || Model.TypeOfFinance == FinanceType.PersonalDebts)
+			// Assets and debts have no frequency, so it is forced to Fixed.
+			if (!PriceHasFrequency)
 				this.Model.FrequencyOfFinance = FinanceFrequency.Fixed;
 
 			if (parentViewModel == null)

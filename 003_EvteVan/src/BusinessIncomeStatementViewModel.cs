@@ -4,7 +4,8 @@ namespace EvteVan
     using Jalralio.Common.Models;
 
     /// <summary>
-    /// Income comes from the business plan's products and costs from its company costs.
+    /// Income comes from the business plan's products chosen as income (the company incomes) and
+    /// costs from its company costs.
     /// </summary>
     public class BusinessIncomeStatementViewModel : BaseStatementViewModel
     {
@@ -12,7 +13,7 @@ namespace EvteVan
         {
             this.PositiveFinances.Clear();
 
-            foreach (Product p in this.BusinessPlan.Products)
+            foreach (Product p in this.BusinessPlan.Products.FindAll(product => product.SelectedAsProfitableItem))
             {
                 this.PositiveFinances.Add(new FinanceModel(p));
             }

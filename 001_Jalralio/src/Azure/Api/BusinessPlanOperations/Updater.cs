@@ -237,6 +237,7 @@ namespace Jalralio.Azure.Api.BusinessPlanOperations
 							: await ActivitiesUpdater.UpdateCompetitorsAttributes(competitiveAnalysis);
 					}
 					case BpSection.Products:
+					case BpSection.SalesAndSpendForecastProducts:
 					{
 						List<Product> products = companyInfo as List<Product>;
 						if (products == null)
