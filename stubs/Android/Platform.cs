@@ -74,13 +74,15 @@ namespace Xamarin.Forms.Platform.Android
         public static IEnumerable<Element> OnScreen(Element element, bool withCovered = false) =>
             element is VisualElement visual && !visual.IsVisible ? Enumerable.Empty<Element>() : new[] { element }.Concat(Children(element, withCovered).SelectMany(c => OnScreen(c, withCovered)));
 
-        // What an element shows: a navigation page its current page, a list its header, rows (cells) and footer.
+        // What an element shows: a navigation page its bar's title view and its current page, a list its header,
+        // rows (cells) and footer.
         public static IEnumerable<Element> Children(Element element, bool withCovered = false)
         {
             IEnumerable<Element> children;
             switch (element) {
                 case NavigationPage navigation:
-                    children = new[] { navigation.CurrentPage };
+                    var page = navigation.CurrentPage;
+                    children = new Element[] { page != null && NavigationPage.GetHasNavigationBar(page) ? NavigationPage.GetTitleView(page) : null, page };
                     break;
                 case MasterDetailPage master:
                     children = withCovered ? new[] { master.Master, master.Detail } : new[] { master.IsPresented ? master.Master : master.Detail };
@@ -186,6 +188,24 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
+        // The app's isolated storage (Forms keeps its image cache there), a folder in the app's data folder.
+        sealed class IsolatedStore : IIsolatedStorageFile
+        {
+            static string Full(string path) => Path.Combine(global::Android.App.Application.Context.FilesDir.AbsolutePath, "isolated", path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult<DateTimeOffset>(File.GetLastWriteTimeUtc(Full(path)));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        }
+
         sealed class Services : IPlatformServices
         {
             static readonly HttpClient http = new HttpClient();
@@ -235,7 +255,7 @@ namespace Xamarin.Forms.Platform.Android
 
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
 
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new IsolatedStore();
 
             public void OpenUriAction(Uri uri) => global::Android.App.Application.Context.StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(uri.ToString())).AddFlags(ActivityFlags.NewTask));
 

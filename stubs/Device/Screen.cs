@@ -8,6 +8,7 @@ using Android.Content.Res;
 using Android.Support.V4.View;
 using Android.Views;
 using Android.Widget;
+using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AButton = Android.Widget.Button;
@@ -138,7 +139,7 @@ namespace DeviceStandIn
                     break;
                 default:
                     if (tap != null)
-                        Line(depth, element is Image ? "image" : "area", ((element as Image)?.Source is ImageSource source ? Source(source) : "") + Tappable(tap), tap);
+                        Line(depth, element is Image || element is CachedImage ? "image" : "area", (((element as Image)?.Source ?? (element as CachedImage)?.Source) is ImageSource source ? Source(source) : "") + Tappable(tap), tap);
                     break;
             }
         }

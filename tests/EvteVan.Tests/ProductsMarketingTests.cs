@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Jalralio.Azure.Api;
+using Jalralio.Common;
+using Jalralio.Common.enums;
+using Jalralio.Common.Models;
+using EvteVan.Localization;
+using Xunit;
+
+namespace EvteVan.Tests
+{
+    // The Products & Services card and the Marketing Strategy card, from the business-plan overview.
+    public class ProductsMarketingTests : PhoneTest
+    {
+        public ProductsMarketingTests(ServerFixture server) : base(server)
+        {
+        }
+
+        static T Wait<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
+
+        // An account whose market analysis is complete, saved through the API as the app saves it;
+        // then the caller's own earlier sections.
+        static string MarketAnalysedAccount(Action<Student, BusinessPlan> more = null)
+        {
+            var email = NewAccount();
+            var student = Wait(() => JalralioAuth.LoginAsync(email, "Secret123"));
+            Http.AuthToken = student.AutenticationToken;
+            var plan = Wait(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
+            var market = plan.MarketAnalysis;
+            (market.IndustryCode, market.SegmentCode) = ("retail", "food");
+            market.Growth = market.MarketAge = market.Regulations = market.Volatility = market.Competitors = 1;
+            plan.CustomerAnalysis.PercentWalk = 100;
+            for (int i = 0; i < 3; i++)
+                plan.CompetitiveAnalysis.Competitors[i].Name = "Rival " + i;
+            Save(student, market, BpSection.MarketAnalysis);
+            Save(student, plan.CustomerAnalysis, BpSection.CustomerAnalysis);
+            Save(student, plan.CompetitiveAnalysis, BpSection.CompetitiveAnalysis);
+            more?.Invoke(student, plan);
+            return email;
+        }
+
+        static void Save<T>(Student student, T data, BpSection section) =>
+            Assert.True(Wait(() => JalralioBusinessPlan.UpdateSection(student.Id, data, section)));
+
+        // What the server holds for the signed-in owner.
+        static BusinessPlan ServerPlan() =>
+            Wait(() => JalralioBusinessPlan.GetBusinessPlan(App.ViewModel.AuthStudent.Id, App.ViewModel.AuthStudent.CompanyId));
+
+        // The cloud icon in the overview's title, until its alert.
+        void Sync()
+        {
+            Tap("offline_ok.png");
+            for (int i = 0; i < 50 && !Screen.Contains("-- alert: Sync"); i++)
+                Do("screen");
+            Assert.Contains("-- alert: Sync complete --", Screen);
+            Answer("OK");
+        }
+
+        // The card shows its tick.
+        void Ticked(string card) => Assert.Matches($@"{card}\n\s+\d+\. text: ✓", Screen);
+
+        // Sign-in with a fresh install, then the row's card carousel.
+        void OpenRow(string email, string row)
+        {
+            SignIn(email);
+            Menu("Business Plan");
+            Tap(row);
+        }
+
+        // The product popup: name, category (a new one is typed after "Other"), price; then SAVE.
+        void SaveProduct(string name, string category, string price)
+        {
+            Do($"type {Line("What is it called?") + 1} {name}");
+            if (category != null)
+            {
+                int picker = Line("What kind of product") + 1;
+                var options = Regex.Matches(Screen.Split('\n').First(l => l.Contains($"{picker}. picker")), @"(\d+) ([^,\]]+)").ToDictionary(m => m.Groups[2].Value, m => m.Groups[1].Value);
+                Do($"pick {picker} {options.GetValueOrDefault(category, options["Other"])}");
+                if (!options.ContainsKey(category))
+                    Type("Product or service name", category);
+            }
+            if (price != null)
+                Type("0.00", price);
+            Tap("SAVE");
+        }
+
+        [Fact]
+        public void ProductsAreAddedEditedAndRemovedThenSyncedAndLoadedAgain()
+        {
+            var email = MarketAnalysedAccount();
+            OpenRow(email, "Products and Services");
+            Tap("START");
+            Tap("button: +");
+            SaveProduct("Bread", "Bakery", "2.50");
+            Tap("button: +");
+            SaveProduct("Cake", "Bakery", "12");
+            Tap("button: +");
+            SaveProduct("Coffee", "Drinks", "3");
+            Tap("Bakery");
+            Do($"tap {Line("Bread") + 3}");
+            Do($"type {Line("What is it called?") + 1} Rye bread");
+            Type("0.00", "3.25");
+            Tap("SAVE");
+            Do($"tap {Line("Cake") + 2}");
+            Answer("Yes");
+            Assert.Contains("Rye bread", Screen);
+            Assert.DoesNotContain("Cake", Screen);
+
+            Tap("Done");
+            Ticked("1 of 3");
+            Do("back");
+            Sync();
+            var products = ServerPlan().Products.Select(p => (p.Name, p.CategoryName, p.Price, p.PricePer));
+            Assert.Equal(new[] { ("Rye bread", "Bakery", 3.25, "Item"), ("Coffee", "Drinks", 3d, "Item") }, products.OrderBy(p => p.Price).Reverse());
+
+            OpenRow(email, "Products and Services");
+            Tap("EDIT");
+            Assert.Contains("label: Bakery [tap]", Screen);
+            Tap("Bakery");
+            Assert.Contains("Rye bread", Screen);
+        }
+
+        [Fact]
+        public void ProductPopupRefusesNoPriceNoCategoryAFourthCategoryAndAnEleventhProduct()
+        {
+            var products = Enumerable.Range(1, 10).Select(i => new Product { Name = "Loaf " + i, CategoryName = "Bakery", Price = i, PricePer = "Item" })
+                .Append(new Product { Name = "Tea", CategoryName = "Drinks", Price = 2, PricePer = "Item" })
+                .Append(new Product { Name = "Pie", CategoryName = "Cakes", Price = 5, PricePer = "Item" }).ToList();
+            OpenRow(MarketAnalysedAccount((student, plan) => Save(student, products, BpSection.Products)), "Products and Services");
+            Tap("EDIT");
+
+            void Refused(string name, string category, string price, string message)
+            {
+                Tap("button: +");
+                SaveProduct(name, category, price);
+                Assert.Contains($"-- alert: {message} --", Screen);
+                Answer("OK");
+                Do("back");
+            }
+            Refused("Scone", "Drinks", null, AppResources.ProductsServicesPriceEmpty);
+            Refused("Scone", null, "4", AppResources.ProductsServicesCategoryEmpty);
+            Refused("Toy", "Toys", "4", AppResources.CategoriesMax3);
+            Refused("Scone", "Bakery", "4", AppResources.ProductsMax10);
+            Assert.DoesNotContain("Scone", Screen);
+        }
+
+        static readonly Product Bread = new Product { Name = "Bread", CategoryName = "Bakery", Price = 2, PricePer = "Item" };
+
+        [Fact]
+        public void ValuePropositionTakesExactlyFivePicksThenRanksThem()
+        {
+            var email = MarketAnalysedAccount((student, plan) => Save(student, new List<Product> { Bread }, BpSection.Products));
+            OpenRow(email, "Products and Services");
+            Tap("START");
+            foreach (var pick in new[] { "Low prices", "Delivery", "Freshness", "Friendly staff" })
+                Tap(pick);
+            Assert.Contains("Choose 1 more", Screen);
+            Assert.DoesNotContain("NEXT", Screen);
+
+            Tap("Variety");
+            Tap("NEXT");
+            while (!Screen.Contains("label: Overview"))
+                Do($"tap {Line("Which do your customers value more?") + 1}");
+            Tap("Done");
+            Ticked("2 of 3");
+            Do("back");
+            Sync();
+            var ranked = ServerPlan().ValuesPropositions;
+            Assert.Equal(new[] { "delivery", "freshness", "friendly_staff", "low_prices", "variety" }, ranked.Select(v => v.Code).OrderBy(c => c));
+            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, ranked.Select(v => v.Rank).OrderBy(r => r));
+
+            OpenRow(email, "Products and Services");
+            Ticked("2 of 3");
+        }
+
+        [Fact]
+        public void UniqueValuePropositionSetsOffersAgainstCompetitorsAndUnlocksBusinessFinance()
+        {
+            // Customers want these; two of three competitors offer low prices and delivery; the owner
+            // offers low prices and freshness.
+            var email = MarketAnalysedAccount((student, plan) =>
+            {
+                var wanted = new[] { "low_prices", "delivery", "friendly_staff", "freshness" };
+                plan.CustomerAnalysis.BuyingFactors = wanted.Select((code, i) => new CustomerPreference { ValueCode = code, Rank = i + 1 }).ToList();
+                Save(student, plan.CustomerAnalysis, BpSection.CustomerAnalysis);
+                for (int i = 0; i < 3; i++)
+                    plan.CompetitiveAnalysis.Competitors[i].Attributes.ForEach(a => a.Selected = (i < 2 ? wanted.Take(2) : wanted.Skip(2).Take(1)).Contains(a.ValueCode));
+                Save(student, plan.CompetitiveAnalysis, BpSection.CompetitorsAttributes);
+                Save(student, new List<Product> { Bread }, BpSection.Products);
+                var offered = new[] { "low_prices", "freshness", "variety", "style", "safety" };
+                Save(student, offered.Select((code, i) => new ValueProposition { Code = code, Rank = i + 1 }).ToList(), BpSection.ValuePropositions);
+            });
+            OpenRow(email, "Products and Services");
+            Tap("2 of 3");
+            Tap("START");
+            foreach (var (need, offer) in new[] { ("Unmet need", "Friendly staff"), ("Unique value", "Freshness"), ("Weakness", "Delivery"), ("Met need", "Low prices") })
+                Assert.Equal(Line(need) + 4, Line("• " + offer));
+
+            Do("back");
+            Ticked("3 of 3");
+            Do("back");
+            Sync();
+            Assert.NotNull(ServerPlan().ActivitiesOverview.Single(a => a.Type == Activity.ActivityType.BrandValues).Completed);
+            Tap("Business Finance");
+            Assert.StartsWith("== Business Finance ==", Screen);
+        }
+    }
+}
