@@ -27,6 +27,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         static readonly ConditionalWeakTable<VisualElement, AView> views = new ConditionalWeakTable<VisualElement, AView>();
         static readonly HashSet<Page> shown = new HashSet<Page>();
+        static readonly ConditionalWeakTable<ListView, Dictionary<(int, int), Cell>> recycled = new ConditionalWeakTable<ListView, Dictionary<(int, int), Cell>>();
         static VisualElement focused;
         static SynchronizationContext mainLoop;
         static Thread mainThread;
@@ -102,12 +103,22 @@ namespace Xamarin.Forms.Platform.Android
         public static IEnumerable<(Cell Cell, int Group, int Index)> Rows(ListView list)
         {
             var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-            if (!list.IsGroupingEnabled)
-                return Enumerable.Range(0, items.Count).Select(i => (items[i], 0, i));
-            return Enumerable.Range(0, items.Count).SelectMany(g => {
+            var rows = !list.IsGroupingEnabled ? Enumerable.Range(0, items.Count).Select(i => (items[i], 0, i)) : Enumerable.Range(0, items.Count).SelectMany(g => {
                 var group = items.GetGroup(g);
                 return new[] { (group.HeaderContent, g, -1) }.Concat(Enumerable.Range(0, group.Count).Select(i => (group[i], g, i)));
             });
+            return list.CachingStrategy == ListViewCachingStrategy.RecycleElement ? rows.Select(r => (Recycled(list, r), r.Item2, r.Item3)) : rows;
+        }
+
+        // A list that recycles its cells makes a new one at each look; as a renderer's row views do, each row keeps
+        // its first cell, bound to the row's item.
+        static Cell Recycled(ListView list, (Cell Cell, int Group, int Index) row)
+        {
+            var kept = recycled.GetOrCreateValue(list);
+            if (!kept.TryGetValue((row.Group, row.Index), out var cell))
+                kept[(row.Group, row.Index)] = cell = row.Cell;
+            cell.BindingContext = row.Cell.BindingContext;
+            return cell;
         }
 
         // The native view of an element on screen: its renderer, or the view that stands in for a built-in one.

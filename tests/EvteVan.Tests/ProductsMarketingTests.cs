@@ -207,5 +207,95 @@ namespace EvteVan.Tests
             Tap("Business Finance");
             Assert.StartsWith("== Business Finance ==", Screen);
         }
+
+        // The server's marketing_channels rows in use: code, order and kinds.
+        static IEnumerable<(string, int, bool, bool, bool, bool)> ServerChannels() => ServerPlan().Channels
+            .Select(c => (c.ValueCode, c.OrderList, c.SelectedAsRaiseAwareness, c.SelectedAsEducate, c.SelectedAsStayInTouch, c.SelectedAsDistribution));
+
+        // An account whose marketing channels are chosen, and promoted when asked.
+        static string MarketingAccount(bool promoted) => MarketAnalysedAccount((student, plan) =>
+        {
+            var channels = new[] { "social_media", "website", "flyers" }.Select((code, i) => new MarketingChannel
+                { ValueCode = code, OrderList = i + 1, SelectedAsRaiseAwareness = promoted && i == 0, SelectedAsEducate = promoted && i == 1, SelectedAsStayInTouch = promoted });
+            Save(student, channels.ToList(), BpSection.RaiseAwareness);
+        });
+
+        [Fact]
+        public void MarketingChannelsNeedOnePickThenAreSavedInOrder()
+        {
+            var email = NewAccount();
+            OpenRow(email, "Marketing Strategy");
+            Tap("START");
+            Assert.Contains("Choose 1 more", Screen);
+            Assert.DoesNotContain("NEXT", Screen);
+
+            foreach (var channel in new[] { "Flyers", "Social media", "Website" })
+                Tap(channel);
+            Tap("NEXT");
+            Tap("Done");
+            Ticked("1 of 3");
+            Do("back");
+            Sync();
+            var none = (false, false, false, false);
+            Assert.Equal(new[] { ("social_media", 1, none), ("website", 2, none), ("flyers", 3, none) },
+                ServerChannels().Select(c => (c.Item1, c.Item2, (c.Item3, c.Item4, c.Item5, c.Item6))));
+
+            // After a fresh sign-in a redo offers no Next until one is picked, and leaving keeps what was saved.
+            OpenRow(email, "Marketing Strategy");
+            Tap("EDIT");
+            Tap("REDO");
+            Answer("Yes");
+            Assert.DoesNotContain("NEXT", Screen);
+            Do("back");
+            Ticked("1 of 3");
+        }
+
+        [Fact]
+        public void PromotionChannelsAreSetForAwarenessEducationAndKeepingInTouch()
+        {
+            var email = MarketingAccount(false);
+            OpenRow(email, "Marketing Strategy");
+            Tap("START");
+            foreach (var picks in new[] { new[] { "Social media" }, new[] { "Website" }, new[] { "Flyers", "Social media" } })
+            {
+                foreach (var channel in picks)
+                    Tap(channel);
+                Tap("button: N");
+            }
+            Assert.Contains("Stay in touch", Screen);
+            Tap("Done");
+            Ticked("2 of 3");
+            Do("back");
+            Sync();
+            Assert.Equal(new[] { ("social_media", 1, true, false, true, false), ("website", 2, false, true, false, false), ("flyers", 3, false, false, true, false) }, ServerChannels());
+
+            OpenRow(email, "Marketing Strategy");
+            Ticked("2 of 3");
+        }
+
+        [Fact]
+        public void DistributionChannelsNeedOnePickThenAreSaved()
+        {
+            var email = MarketingAccount(true);
+            OpenRow(email, "Marketing Strategy");
+            Tap("2 of 3");
+            Tap("START");
+            Tap("NEXT");
+            Assert.Contains($"-- alert: {AppResources.TextError} --\n{AppResources.CustomerAnalysisSelectHobby}", Screen);
+            Answer("Ok");
+
+            Tap("Website");
+            Tap("NEXT");
+            Assert.Contains("label: 1. Website", Screen);
+            Tap("Done");
+            Ticked("3 of 3");
+            Do("back");
+            Sync();
+            Assert.Equal(new[] { ("social_media", 1, true, false, true, false), ("website", 2, false, true, true, true), ("flyers", 3, false, false, true, false) }, ServerChannels());
+
+            OpenRow(email, "Marketing Strategy");
+            Tap("2 of 3");
+            Ticked("3 of 3");
+        }
     }
 }
