@@ -85,8 +85,10 @@ namespace EvteVan
             // gets this binding.
             this.Children[5].SetBinding(Label.TextProperty, "UpperAgeDisplayText", BindingMode.Default);
 
-            lowerAgeTitle.SetBinding(Label.TextProperty, "LowerCustomerAgeTitle", BindingMode.OneWay);
-            upperAgeTitle.SetBinding(Label.TextProperty, "UpperCustomerAgeTitle", BindingMode.OneWay);
+            // Two-way, as in CustomerSalaryLayout, so that the range typed in the popup reaches the
+            // view model.
+            lowerAgeTitle.SetBinding(Label.TextProperty, "LowerCustomerAgeTitle", BindingMode.TwoWay);
+            upperAgeTitle.SetBinding(Label.TextProperty, "UpperCustomerAgeTitle", BindingMode.TwoWay);
 
             // This runs only on iOS.
             if (Device.RuntimePlatform == Device.iOS)

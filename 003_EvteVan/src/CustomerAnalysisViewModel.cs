@@ -265,7 +265,8 @@ namespace EvteVan
             occupations = selectable(LocalizationConstants.CustomerEmploymentIndustry(), analysis.Occupations.Select(o => o.Code), analysis.IsOccupationImportant);
             interests = selectable(LocalizationConstants.CustomerHobbies(), analysis.Interests.Select(i => i.Code), analysis.IsInterestImportant);
 
-            profiles = analysis.SampleCustomers.Where(p => !string.IsNullOrWhiteSpace(p.Name)).Select(p => new SampleCustomer(p)).ToList();
+            // The server keeps no period per sample customer; they all share the analysis's own.
+            profiles = analysis.SampleCustomers.Where(p => !string.IsNullOrWhiteSpace(p.Name)).Select(p => new SampleCustomer(p) { SalaryPeriod = analysis.Frequency }).ToList();
             raiseProfiles();
 
             LoadCurrentQuestion();

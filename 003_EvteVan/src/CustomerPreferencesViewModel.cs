@@ -76,7 +76,7 @@ namespace EvteVan
 
 
         /// <summary>
-        /// Restores the selection from the saved buying factors in stored order. SelectedIndex is
+        /// Restores the selection from the saved buying factors in rank order. SelectedIndex is
         /// the 1-based position, and codes found in none of the four lists are dropped. With no
         /// saved factors, SelectedItems is left as it was.
         /// </summary>
@@ -87,7 +87,8 @@ namespace EvteVan
             if (CustomerAnalysis.BuyingFactors.Count > 0)
             {
                 var updatedList = new List<SelectableItem>();
-                var selectedCodes = CustomerAnalysis.BuyingFactors;
+                // A plan loaded from the server lists the factors in its own order, not by rank.
+                var selectedCodes = CustomerAnalysis.BuyingFactors.OrderBy(b => b.Rank).ToList();
                 var qualities = LocalizationConstants.CustomerPreferencesQualities();
                 var customerServices = LocalizationConstants.CustomerPreferencesCustomerServices();
                 var location = LocalizationConstants.CustomerPreferencesLocation();
