@@ -143,7 +143,8 @@ namespace EvteVan
         /// </summary>
         Employee teamMember = new Employee();
         string teamMemberName = string.Empty;
-        int selectedEducation, selectedYearsExperience;
+        // A new member starts with no education picked, which SaveAsync asks for.
+        int selectedEducation = -1, selectedYearsExperience;
         bool managementResponsibility;
     }
 }

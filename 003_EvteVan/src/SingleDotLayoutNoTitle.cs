@@ -20,7 +20,9 @@ namespace EvteVan
                 new RowDefinition { Height = App.ScreenHeight * 0.04 }
             };
 
-            Children.Add(content, 0, 0);
+            // The content sits one level down, in its own view: the rows of the list sections
+            // (products, key activities, key partnerships) reach the page's view model six parents up.
+            Children.Add(new ContentView { Content = content }, 0, 0);
             Children.Add(new DotControl(1) { VerticalOptions = LayoutOptions.End }, 0, 2);
         }
     }

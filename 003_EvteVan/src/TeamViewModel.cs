@@ -160,9 +160,12 @@ namespace EvteVan
             // This prevents other wonky bits of code where the saving would continue to fail.
             if (!originalEmployees.SequenceEqual(Employees))
             {
+                // The listed members are written by position over the plan's stored slots; the
+                // slots after them are cleared.
+                var slots = BusinessPlan.Team.ToList();
                 BusinessPlan.Team.Clear();
                 int count = 0;
-                foreach (var emp in Employees)
+                foreach (var emp in slots)
                 {
                     if (count < employees.Count)
                     {
