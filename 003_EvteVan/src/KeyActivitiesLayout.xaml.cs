@@ -67,19 +67,19 @@ namespace EvteVan
             if (newValue == null) return;
 
             var adding = newValue as IEnumerable<KeyActivity>;
-            var removing = oldValue as IEnumerable<KeyActivity>;
 
             // Reads the team once per change, and every row is given that same list.
             var employees = BusinessPlanService.Instance.BusinessPlan.Team;
 
             // Drops cached rows whose activity name no longer appears in the new list. Matching is
-            // by Name only, so a renamed activity loses its old row and gets a new one.
-            foreach (var oldKeyActivity in removing ?? Enumerable.Empty<KeyActivity>())
+            // by Name only, so a renamed activity loses its old row and gets a new one. The cached
+            // names are the ones checked, as an edit renames the shared activity before the change.
+            foreach (var cachedName in view.keyActivitiesToBeLoaded.Keys.ToList())
             {
-                var toRemove = adding?.FirstOrDefault(act => { return act.Name == oldKeyActivity.Name; });
+                var toRemove = adding?.FirstOrDefault(act => { return act.Name == cachedName; });
                 if (toRemove == null)
                 {
-                    view.keyActivitiesToBeLoaded.Remove(oldKeyActivity.Name);
+                    view.keyActivitiesToBeLoaded.Remove(cachedName);
                 }
             }
 

@@ -130,8 +130,9 @@ namespace EvteVan
 
             var acts = BusinessPlan.KeyActivities.ToList();
             // Key activities assigned to the removed employee are dropped from the plan right
-            // away, not on save.
-            BusinessPlan.KeyActivities.RemoveAll(act => act.EmployeeId == employeeToDelete.Id);
+            // away, not on save, and queued so that the server drops them too.
+            if (BusinessPlan.KeyActivities.RemoveAll(act => act.EmployeeId == employeeToDelete.Id) > 0)
+                SecureStorageService.Instance.AddSectionToBeUploaded(Jalralio.Common.enums.BpSection.key_activities);
 
             updateList(employees);
         }
@@ -160,20 +161,22 @@ namespace EvteVan
             // This prevents other wonky bits of code where the saving would continue to fail.
             if (!originalEmployees.SequenceEqual(Employees))
             {
-                // The listed members are written by position over the plan's stored slots; the
-                // slots after them are cleared.
+                // Listed members keep their own stored slot and new members take the others in
+                // turn, so ids stay as key activities know them; the slots left over are cleared.
                 var slots = BusinessPlan.Team.ToList();
+                var added = Employees.Where(e => !slots.Contains(e)).ToList();
                 BusinessPlan.Team.Clear();
-                int count = 0;
                 foreach (var emp in slots)
                 {
-                    if (count < employees.Count)
+                    var member = Employees.Contains(emp) ? emp : added.FirstOrDefault();
+                    if (member != null)
                     {
+                        added.Remove(member);
                         emp.Selected = true;
-                        emp.Name = employees[count].Name;
-                        emp.EducationLevel = employees[count].EducationLevel;
-                        emp.YearsOfExperience = employees[count].YearsOfExperience;
-                        emp.HasManagementResponsibilities = employees[count].HasManagementResponsibilities;
+                        emp.Name = member.Name;
+                        emp.EducationLevel = member.EducationLevel;
+                        emp.YearsOfExperience = member.YearsOfExperience;
+                        emp.HasManagementResponsibilities = member.HasManagementResponsibilities;
                     }
                     else
                     {
@@ -182,7 +185,6 @@ namespace EvteVan
                     }
                         
                     BusinessPlan.Team.Add(emp);
-                    count++;
                 }
             }
 
