@@ -105,8 +105,9 @@ namespace JalralioServer
             {
                 var body = await Body(c);
                 var user = UserByEmail((string)body["email"]);
+                // An unknown email is refused without a field error; the app then says it could not send a code.
                 if (user == null)
-                    return Errors(404, "email", "is not registered");
+                    return Json(new JObject { ["success"] = false }, 404);
                 user["code"] = RandomNumberGenerator.GetInt32(100000, 1000000).ToString();
                 Console.WriteLine($"Verification code for {user["email"]}: {user["code"]}");
                 return Json(new JObject { ["success"] = true });

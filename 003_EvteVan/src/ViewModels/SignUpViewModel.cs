@@ -163,10 +163,10 @@ namespace EvteVan.ViewModels
             {
                 feedback = AppResources.ForgotPassPasswordsDontMatch;
             }
-            // At least 8 characters, no spaces, with a digit, a lowercase and an uppercase letter.
-            else if (!Regex.IsMatch(Password, @"^(?=(.*\d){1})(?=.*[a-z])(?=.*[A-Z])\S{8,}$"))
+            // The rules the page lists: at least 8 characters, no spaces, letters and numbers.
+            else if (!Regex.IsMatch(Password, @"^(?=.*\d)(?=.*[A-Za-z])\S{8,}$"))
             {
-                feedback = AppResources.ForgotPassRequirements;
+                feedback = PasswordRules;
             }
 
             if (feedback != null)
@@ -360,13 +360,15 @@ namespace EvteVan.ViewModels
             }
             else if (JalralioAuth.SingUpErrors.Contains(JalralioAuth.ErrorTypes.PasswordError))
             {
-                await ShowError(AppResources.ForgotPassRequirements);
+                await ShowError(PasswordRules);
             }
             else
             {
                 await ShowError(AppResources.ErrorSave);
             }
         }
+
+        private static string PasswordRules => $"{AppResources.MinimumPassword} {AppResources.SpacePassword} {AppResources.AlphanumericPassword}";
 
         private Task ShowError(string message)
         {
