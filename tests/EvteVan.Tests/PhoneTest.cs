@@ -73,7 +73,8 @@ namespace EvteVan.Tests
         protected static string NewAccount(string password = "Secret123")
         {
             var email = $"owner{Guid.NewGuid():N}@example.com";
-            Assert.True(Jalralio.Azure.Api.JalralioAuth.SignUpAsync(email, password).GetAwaiter().GetResult());
+            // Off the phone's main loop, which nothing runs while the test waits.
+            Assert.True(System.Threading.Tasks.Task.Run(() => Jalralio.Azure.Api.JalralioAuth.SignUpAsync(email, password)).GetAwaiter().GetResult());
             return email;
         }
 
