@@ -164,6 +164,7 @@ namespace EvteVan.Tests
             Tap("NEXT");
             while (!Screen.Contains("label: Overview"))
                 Do($"tap {Line("Which do your customers value more?") + 1}");
+            Assert.Matches(@"text: 1\. \w+", Screen);
             Tap("Done");
             Ticked("2 of 3");
             Do("back");
