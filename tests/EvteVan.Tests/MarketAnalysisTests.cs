@@ -206,9 +206,10 @@ namespace EvteVan.Tests
             var ranked = ServerPlan(email).CustomerAnalysis.BuyingFactors.OrderBy(b => b.Rank).Select(b => b.ValueCode).ToList();
             Assert.Equal(Factors.OrderBy(c => c), ranked.OrderBy(c => c));
 
-            // Reopened after a fresh sign-in and saved again, the ranks stay as they were.
+            // Reopened after a fresh sign-in they are listed in rank order, and saved again the ranks stay.
             OpenCard(email, 3);
             Start(ButtonOf("Find out what your customers care about"), "Overview");
+            Assert.Equal(ranked, ranked.OrderBy(code => Line(char.ToUpper(code[0]) + code.Substring(1).Replace('_', ' '))));
             Tap("Done");
             Sync();
             Assert.Equal(ranked, ServerPlan(email).CustomerAnalysis.BuyingFactors.OrderBy(b => b.Rank).Select(b => b.ValueCode));
