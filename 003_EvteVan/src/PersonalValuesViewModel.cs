@@ -67,7 +67,7 @@ namespace EvteVan
             if (BusinessPlan.Values.Count > 0)
             {
                 List<string> valueCodes = new List<string>();
-                foreach (var value in BusinessPlan.Values)
+                foreach (var value in BusinessPlan.Values.OrderBy(v => v.PersonalRank))
                 {
                     SelectedItems.Add(new SelectableItem { IsSelected = true, Code = value.ValueCode, DisplayValue = value.ValueLiteralUs });
                     valueCodes.Add(value.ValueCode);

@@ -56,9 +56,9 @@ namespace Jalralio.Azure.Api.BusinessPlanOperations
 							v.PersonalRank = selected?.PersonalRank ?? -100d;
 							v.CompanyRank = selected?.CompanyRank ?? -100d;
 							// A PersonalValues save leaves SelectedAsCompanyValue as stored. Only
-							// a CompanyValues save rewrites that flag.
+							// a CompanyValues save rewrites that flag, from the flag of the value sent.
 							if (section == BpSection.CompanyValues)
-								v.SelectedAsCompanyValue = selected != null;
+								v.SelectedAsCompanyValue = selected?.SelectedAsCompanyValue ?? false;
 						}
 						return await ActivitiesUpdater.UpdatePersonalValues(values);
 					}
