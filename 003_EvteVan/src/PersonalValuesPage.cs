@@ -68,8 +68,9 @@ namespace EvteVan
             await base.InitAsync();
             
             // Syncs the list's counter with any values restored from the saved plan before the
-            // user touches anything.
-            personalValuesList.UpdateSelectedCount(ViewModel.SelectedItemsCount);
+            // user touches anything. This runs on a background task that can start before the
+            // constructor has made the list, so the update waits for the main thread.
+            Device.BeginInvokeOnMainThread(() => personalValuesList.UpdateSelectedCount(ViewModel.SelectedItemsCount));
             
             if (await ViewModel.IsComplete())
             {
