@@ -32,15 +32,16 @@ namespace EvteVan
             };
             Children.Add(overview, 0, 0);
 
-            // Android binds the control's Items property for a dragging renderer, which this
-            // project lacks, so every platform also lists SortedItems as rows of their names.
+            // Android binds the control's Items property and other platforms its ItemsSource; both
+            // point at SortedItems.
             if (Device.RuntimePlatform == Device.Android)
             {
                 overview.SetBinding(DraggableListControl.ItemsProperty, "SortedItems");
             }
-            overview.ItemTemplate = new DataTemplate(typeof(TextCell));
-            overview.ItemTemplate.SetBinding(TextCell.TextProperty, nameof(IDraggableListItem.DraggableListItemName));
-            overview.SetBinding(DraggableListControl.ItemsSourceProperty, "SortedItems");
+            else
+            {
+                overview.SetBinding(DraggableListControl.ItemsSourceProperty, "SortedItems");
+            }
         }
     }
 }
