@@ -80,6 +80,10 @@ namespace EvteVan.Tests
             }
         }
 
+        // The ranked overview lists these values, in this order.
+        void Listed(params string[] values) =>
+            Assert.Matches(string.Join(@"\n.*", values.Select((v, i) => $@"text: {i + 1}\. {v}")), Screen);
+
         // Done on the last step, back to the overview, and the cloud icon's sync.
         void DoneAndSync()
         {
@@ -165,13 +169,13 @@ namespace EvteVan.Tests
                 Tap(value);
             Tap("NEXT");
             Rank("Family", "Health", "Honesty", "Ambition", "Innovation");
-            Assert.Contains("row: Family\n5. row: Health\n6. row: Honesty\n7. row: Ambition\n8. row: Innovation", Screen);
+            Listed("Family", "Health", "Honesty", "Ambition", "Innovation");
             DoneAndSync();
 
             var values = ServerPlan(email).Values.OrderBy(v => v.PersonalRank).Select(v => v.ValueCode);
             Assert.Equal(new[] { "family", "health", "honesty", "ambition", "innovation" }, values);
             OpenCard(email, 2);
-            Assert.Contains("row: Family\n5. row: Health\n6. row: Honesty\n7. row: Ambition\n8. row: Innovation", Screen);
+            Listed("Family", "Health", "Honesty", "Ambition", "Innovation");
         }
 
         [Fact]
@@ -235,13 +239,13 @@ namespace EvteVan.Tests
             foreach (var answer in new[] { "No", "Yes", "Yes", "No", "Yes" })
                 Tap(answer);
             Rank("Innovation", "Honesty", "Health");
-            Assert.Contains("row: Innovation\n5. row: Honesty\n6. row: Health", Screen);
+            Listed("Innovation", "Honesty", "Health");
             DoneAndSync();
 
             var shared = ServerPlan(email).SharedValues.OrderBy(v => v.CompanyRank).Select(v => v.ValueCode);
             Assert.Equal(new[] { "innovation", "honesty", "health" }, shared);
             OpenCard(email, 5);
-            Assert.Contains("row: Innovation\n5. row: Honesty\n6. row: Health", Screen);
+            Listed("Innovation", "Honesty", "Health");
         }
 
         [Fact]
