@@ -57,8 +57,22 @@ namespace EvteVan
 
         public async Task UpdateRowLocks()
         {
+            // After a resumed start the plan may not be loaded yet: sync it, as the card view models
+            // do, then show what it holds.
             if (BusinessPlan == null)
-                return;
+            {
+                await BusinessPlanService.Instance.SyncBusinessPlan();
+                if (BusinessPlan == null)
+                    return;
+                InitSendPlanButton();
+                await PorcentageVision();
+                await PorcentagePersonalFinance();
+                PorcentageMarketAnalysis();
+                await PorcentageProductsAndServices();
+                PorcentageMarketingStrategy();
+                await PorcentageOperations();
+                await PorcentageBusinessFinance();
+            }
 
             IsProductsLocked = !BusinessPlan.IsMarketAnalysisComplete();
             IsBusinessFinanceLocked = !await BusinessPlan.HasViewedUniqueValueProp();
