@@ -23,9 +23,6 @@ namespace EvteVan.Tests
 
         static string NewEmail() => $"owner{Guid.NewGuid():N}@example.com";
 
-        // An API call from the test, off the phone's main loop, which the test thread carries once it started.
-        static T Call<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
-
         // A fresh install, then the first sign-up step filled in and continued.
         string SignUpStepOne(string email, string password, string confirm)
         {
@@ -60,7 +57,7 @@ namespace EvteVan.Tests
             Assert.Contains("-- popup: (VideoPopupPage) --", Screen);
             Assert.False(string.IsNullOrEmpty(SecureStorageService.Instance.AccessToken));
 
-            var student = Call(() => JalralioAuth.LoginAsync(email, "secret123"));
+            var student = Api(() => JalralioAuth.LoginAsync(email, "secret123"));
             Assert.Equal(("Ann", "Lee", "female", 1985), (student.FirstName, student.LastName, student.Gender, student.BirthYear));
             Assert.Equal("veteran", Assert.Single(student.SpecialConditions).Code);
             Assert.Equal("asian", Assert.Single(student.Ethnicities).Code);
@@ -74,7 +71,7 @@ namespace EvteVan.Tests
             var taken = NewAccount();
             SignUpStepOne(email, "secret123", "secret124");
             Assert.Contains(Alert(AppResources.ForgotPassPasswordsDontMatch), Screen);
-            Assert.Null(Call(() => JalralioAuth.LoginAsync(email, "secret123")));
+            Assert.Null(Api(() => JalralioAuth.LoginAsync(email, "secret123")));
 
             SignUpStepOne(taken, "secret123", "secret123");
             Assert.Contains(Alert(AppResources.SignUpEmailTaken), Screen);
@@ -100,24 +97,24 @@ namespace EvteVan.Tests
             Tap("CONTINUE");
             Assert.Contains(Alert(AppResources.TextBirthYearError), Screen);
             Assert.StartsWith("== (SignUpPage2) ==", Screen);
-            Assert.Null(Call(() => JalralioAuth.LoginAsync(email, "secret123")));
+            Assert.Null(Api(() => JalralioAuth.LoginAsync(email, "secret123")));
         }
 
         [Fact]
         public void SignInStoresTheTokenAndSettingsAndLoadsThePlanFromTheServer()
         {
             var email = NewAccount();
-            var student = Call(() => JalralioAuth.LoginAsync(email, "Secret123"));
+            var student = Api(() => JalralioAuth.LoginAsync(email, "Secret123"));
             Http.AuthToken = student.AutenticationToken;
-            var all = BatchLoader.BuildBusinessPlan(student.Id, student.CompanyId, Call(() => Http.GetAsJObject($"business_plan_facade/{student.Id}.json")), true);
+            var all = BatchLoader.BuildBusinessPlan(student.Id, student.CompanyId, Api(() => Http.GetAsJObject($"business_plan_facade/{student.Id}.json")), true);
             var cost = new Cost { Code = all.PersonalCosts[0].Code, Amount = 120, Frequency = 2 };
-            Assert.True(Call(() => JalralioBusinessPlan.UpdateSection(student.Id, new List<Cost> { cost }, BpSection.PersonalCosts)));
+            Assert.True(Api(() => JalralioBusinessPlan.UpdateSection(student.Id, new List<Cost> { cost }, BpSection.PersonalCosts)));
 
             SignIn(email);
 
             Assert.Same(App.Master, Application.Current.MainPage);
             Assert.Equal(Http.AuthToken, SecureStorageService.Instance.AccessToken);
-            Assert.Equal(App.ViewModel.AppUserSettings.Id, Call(LocalDbHelper.Instance.GetCurrentUserAppSettings).Id);
+            Assert.Equal(App.ViewModel.AppUserSettings.Id, Api(LocalDbHelper.Instance.GetCurrentUserAppSettings).Id);
             var plan = BusinessPlanService.Instance.BusinessPlan;
             Assert.Equal(student.Id, plan.StudentId);
             Assert.Equal((cost.Code, 120d), plan.PersonalCosts.Where(c => c.SelectedAsIncurredCost).Select(c => (c.Code, c.Amount)).Single());

@@ -21,17 +21,6 @@ namespace EvteVan.Tests
         {
         }
 
-        // An API call from the test, off the phone's main loop.
-        static T Api<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
-
-        // The plan the server holds for the account.
-        static BusinessPlan ServerPlan(string email)
-        {
-            var student = Api(() => JalralioAuth.LoginAsync(email, "Secret123"));
-            Http.AuthToken = student.AutenticationToken;
-            return Api(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
-        }
-
         // Saves sections through the API, as the app uploads them, before the app signs in.
         static void Saved<T>(string email, T data, BpSection section)
         {

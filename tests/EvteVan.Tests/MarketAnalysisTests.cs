@@ -19,16 +19,6 @@ namespace EvteVan.Tests
 
         static readonly string[] Factors = { "friendly_staff", "expert_advice", "variety", "uniqueness", "high_quality", "safe_area", "close_to_home", "easy_parking" };
 
-        static T Api<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
-
-        // The plan the server holds for the account.
-        static BusinessPlan ServerPlan(string email)
-        {
-            var student = Api(() => JalralioAuth.LoginAsync(email, "Secret123"));
-            Http.AuthToken = student.AutenticationToken;
-            return Api(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
-        }
-
         // An account whose first cards are done, saved through the API as the app uploads them.
         static string Account(int cardsDone)
         {
@@ -78,17 +68,6 @@ namespace EvteVan.Tests
         {
             Assert.Contains($"-- alert: {AppResources.TextError} --\n{message}", Screen);
             Answer(ok);
-        }
-
-        // The cloud icon in the overview's title, until its alert.
-        void Sync()
-        {
-            Do("back");
-            Tap("offline_ok.png");
-            for (int i = 0; i < 50 && !Screen.Contains("-- alert: Sync"); i++)
-                Do("screen");
-            Assert.Contains("-- alert: Sync complete --", Screen);
-            Answer("OK");
         }
 
         [Fact]

@@ -19,29 +19,23 @@ namespace EvteVan.Tests
         {
         }
 
-        static T Wait<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
-
         // An account whose team (each with a high-school education), key activities (all the first
         // member's) and one partner are saved through the API as the app saves them.
         static string Account(string[] team, string[] activities = null, bool partner = false)
         {
             var email = NewAccount();
-            var student = Wait(() => JalralioAuth.LoginAsync(email, "Secret123"));
+            var student = Api(() => JalralioAuth.LoginAsync(email, "Secret123"));
             Http.AuthToken = student.AutenticationToken;
-            var plan = Wait(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
+            var plan = Api(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
             for (int i = 0; i < team.Length; i++)
                 (plan.Team[i].Name, plan.Team[i].Selected, plan.Team[i].EducationLevel) = (team[i], true, "high_school");
-            Assert.True(Wait(() => JalralioBusinessPlan.UpdateSection(student.Id, plan.Team, BpSection.Team)));
+            Assert.True(Api(() => JalralioBusinessPlan.UpdateSection(student.Id, plan.Team, BpSection.Team)));
             if (activities != null)
-                Assert.True(Wait(() => JalralioBusinessPlan.UpdateSection(student.Id, activities.Select(a => new KeyActivity { Name = a, EmployeeId = plan.Team[0].Id }).ToList(), BpSection.KeyActivities)));
+                Assert.True(Api(() => JalralioBusinessPlan.UpdateSection(student.Id, activities.Select(a => new KeyActivity { Name = a, EmployeeId = plan.Team[0].Id }).ToList(), BpSection.KeyActivities)));
             if (partner)
-                Assert.True(Wait(() => JalralioBusinessPlan.UpdateSection(student.Id, new List<KeyPartnership> { new KeyPartnership { Name = "Acme", Type = "supplier" } }, BpSection.KeyPartnerships)));
+                Assert.True(Api(() => JalralioBusinessPlan.UpdateSection(student.Id, new List<KeyPartnership> { new KeyPartnership { Name = "Acme", Type = "supplier" } }, BpSection.KeyPartnerships)));
             return email;
         }
-
-        // What the server holds for the signed-in owner.
-        static BusinessPlan ServerPlan() =>
-            Wait(() => JalralioBusinessPlan.GetBusinessPlan(App.ViewModel.AuthStudent.Id, App.ViewModel.AuthStudent.CompanyId));
 
         // Sign-in with a fresh install, the Operations carousel moved on to the card (each card before
         // it opened and left), then the card's button.
@@ -56,17 +50,6 @@ namespace EvteVan.Tests
                 Do("back");
             }
             Do($"tap {Regex.Match(Screen, $@"page {card}.*\n(\s+\d+\. (?!button).*\n)*\s+(\d+)\. button").Groups[2].Value}");
-        }
-
-        // From the carousel back to the overview, then its cloud icon until the alert.
-        void Sync()
-        {
-            Do("back");
-            Tap("offline_ok.png");
-            for (int i = 0; i < 50 && !Screen.Contains("-- alert: Sync"); i++)
-                Do("screen");
-            Assert.Contains(AppResources.SyncSuccessful, Screen);
-            Answer("OK");
         }
 
         // Taps the icon that many places after the line that holds the text (a row's edit or remove).

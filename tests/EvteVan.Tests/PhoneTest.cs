@@ -4,8 +4,12 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using DeviceStandIn;
 using EvteVan.Helpers;
+using EvteVan.Localization;
+using Jalralio.Azure.Api;
+using Jalralio.Common.Models;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -69,13 +73,39 @@ namespace EvteVan.Tests
 
         protected string Answer(string button) => Do($"answer {button}");
 
+        // An API call from the test, off the phone's main loop, which nothing runs while the test waits.
+        protected static T Api<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
+
         // An account made on the server, as sign-up makes it.
         protected static string NewAccount(string password = "Secret123")
         {
             var email = $"owner{Guid.NewGuid():N}@example.com";
-            // Off the phone's main loop, which nothing runs while the test waits.
-            Assert.True(System.Threading.Tasks.Task.Run(() => Jalralio.Azure.Api.JalralioAuth.SignUpAsync(email, password)).GetAwaiter().GetResult());
+            Assert.True(Api(() => JalralioAuth.SignUpAsync(email, password)));
             return email;
+        }
+
+        // The plan the server holds for the account.
+        protected static BusinessPlan ServerPlan(string email)
+        {
+            var student = Api(() => JalralioAuth.LoginAsync(email, "Secret123"));
+            Http.AuthToken = student.AutenticationToken;
+            return Api(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
+        }
+
+        // The plan the server holds for the signed-in owner.
+        protected static BusinessPlan ServerPlan() =>
+            Api(() => JalralioBusinessPlan.GetBusinessPlan(App.ViewModel.AuthStudent.Id, App.ViewModel.AuthStudent.CompanyId));
+
+        // Back to the business-plan overview when its cloud icon is not on screen, then the icon until the sync's alert.
+        protected void Sync()
+        {
+            if (!Screen.Contains("offline_ok.png"))
+                Do("back");
+            Tap("offline_ok.png");
+            for (int i = 0; i < 50 && !Screen.Contains("-- alert: Sync"); i++)
+                Do("screen");
+            Assert.Contains(AppResources.SyncSuccessful, Screen);
+            Answer("OK");
         }
 
         // A fresh install, then sign-in through the sign-in page.

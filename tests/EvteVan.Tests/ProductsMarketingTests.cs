@@ -19,16 +19,14 @@ namespace EvteVan.Tests
         {
         }
 
-        static T Wait<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
-
         // An account whose market analysis is complete, saved through the API as the app saves it;
         // then the caller's own earlier sections.
         static string MarketAnalysedAccount(Action<Student, BusinessPlan> more = null)
         {
             var email = NewAccount();
-            var student = Wait(() => JalralioAuth.LoginAsync(email, "Secret123"));
+            var student = Api(() => JalralioAuth.LoginAsync(email, "Secret123"));
             Http.AuthToken = student.AutenticationToken;
-            var plan = Wait(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
+            var plan = Api(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
             var market = plan.MarketAnalysis;
             (market.IndustryCode, market.SegmentCode) = ("retail", "food");
             market.Growth = market.MarketAge = market.Regulations = market.Volatility = market.Competitors = 1;
@@ -43,21 +41,7 @@ namespace EvteVan.Tests
         }
 
         static void Save<T>(Student student, T data, BpSection section) =>
-            Assert.True(Wait(() => JalralioBusinessPlan.UpdateSection(student.Id, data, section)));
-
-        // What the server holds for the signed-in owner.
-        static BusinessPlan ServerPlan() =>
-            Wait(() => JalralioBusinessPlan.GetBusinessPlan(App.ViewModel.AuthStudent.Id, App.ViewModel.AuthStudent.CompanyId));
-
-        // The cloud icon in the overview's title, until its alert.
-        void Sync()
-        {
-            Tap("offline_ok.png");
-            for (int i = 0; i < 50 && !Screen.Contains("-- alert: Sync"); i++)
-                Do("screen");
-            Assert.Contains("-- alert: Sync complete --", Screen);
-            Answer("OK");
-        }
+            Assert.True(Api(() => JalralioBusinessPlan.UpdateSection(student.Id, data, section)));
 
         // The card shows its tick.
         void Ticked(string card) => Assert.Matches($@"{card}\n\s+\d+\. text: ✓", Screen);

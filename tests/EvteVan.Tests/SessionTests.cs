@@ -19,9 +19,6 @@ namespace EvteVan.Tests
         {
         }
 
-        // An API call from the test, off the phone's main loop.
-        static T Api<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
-
         static Student ServerStudent(string email, string password = "Secret123") => Api(() => JalralioAuth.LoginAsync(email, password));
 
         // An edit that the app has queued for upload, as a business-plan page queues it.

@@ -19,9 +19,6 @@ namespace EvteVan.Tests
         {
         }
 
-        // An API call from the test, off the phone's main loop.
-        static T Api<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
-
         // An account whose first cards are done on the server, saved through the API as the app saves them.
         static string Account(int cards)
         {
@@ -45,14 +42,6 @@ namespace EvteVan.Tests
             foreach (var save in saves.Take(cards))
                 Assert.True(Api(save));
             return email;
-        }
-
-        // The plan as the server holds it.
-        static BusinessPlan ServerPlan(string email)
-        {
-            var student = Api(() => JalralioAuth.LoginAsync(email, "Secret123"));
-            Http.AuthToken = student.AutenticationToken;
-            return Api(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId));
         }
 
         // Signs in on a fresh install and opens card n of the carousel; each card on the way is turned to by a
@@ -88,10 +77,7 @@ namespace EvteVan.Tests
         void DoneAndSync()
         {
             Tap("Done");
-            Do("back");
-            Tap("offline_ok.png");
-            Assert.Contains(AppResources.SyncSuccessful, Screen);
-            Answer("OK");
+            Sync();
         }
 
         [Fact]
