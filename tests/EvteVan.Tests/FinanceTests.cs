@@ -105,9 +105,7 @@ namespace EvteVan.Tests
             Card("Personal Debts");
             Add("Car loan", "6000");
             Tap("button: Done");
-            Do("back");
-            Tap("offline_ok.png");
-            Assert.Contains(AppResources.SyncSuccessful, Screen);
+            Sync();
 
             var plan = ServerPlan(email);
             Assert.Equal(new[] { ("rent_or_mortgage", 500d, 2), ("groceries", 10d, 1) }, plan.PersonalCosts.Select(c => (c.Code, c.Amount, c.Frequency)));
@@ -166,8 +164,7 @@ namespace EvteVan.Tests
             Tap("button: Done");
             Assert.True(Api(() => LocalDbHelper.Instance.DoesActivityTypeExist(BpSection.PersonalPL)));
             Assert.True(Api(() => LocalDbHelper.Instance.DoesActivityTypeExist(BpSection.PersonalBalanceSheet)));
-            Do("back");
-            Tap("offline_ok.png");
+            Sync();
 
             var done = ServerPlan(email).ActivitiesOverview.Where(a => a.Completed != null).Select(a => a.Type).ToList();
             Assert.Contains(Activity.ActivityType.PersonalRecapitulation, done);
@@ -221,9 +218,7 @@ namespace EvteVan.Tests
             Card("Business Debts");
             Add("Business loan", "2000");
             Tap("button: Done");
-            Do("back");
-            Tap("offline_ok.png");
-            Assert.Contains(AppResources.SyncSuccessful, Screen);
+            Sync();
 
             var plan = ServerPlan(email);
             Assert.Equal(new[] { ("rent", 1000d, 2), ("utilities", 10d, 0) }, plan.CompanyCosts.Select(c => (c.Code, c.Amount, c.Frequency)));
@@ -280,8 +275,7 @@ namespace EvteVan.Tests
             Assert.Equal(Money(2000), After(AppResources.TextTotalDebts));
             Assert.Equal(Money(6000), After(AppResources.PersonalIncomeStatementTotalNetWorth));
             Tap("button: Done");
-            Do("back");
-            Tap("offline_ok.png");
+            Sync();
 
             var done = ServerPlan(email).ActivitiesOverview.Where(a => a.Completed != null).Select(a => a.Type).ToList();
             Assert.Contains(Activity.ActivityType.SelesAndSpendForecastCompanyFunds, done);
@@ -319,15 +313,7 @@ namespace EvteVan.Tests
             SignIn(CompanyAccount());
             Menu("Business Plan");
             Tap("SEND BUSINESS PLAN");
-            Http.BaseUrl = "http://127.0.0.1:1/";
-            try
-            {
-                Tap("button: " + AppResources.ActionSend.ToUpper());
-            }
-            finally
-            {
-                Http.BaseUrl = Server.BaseUrl;
-            }
+            WithServerDown(() => Tap("button: " + AppResources.ActionSend.ToUpper()));
             Assert.Contains(AppResources.BusinessPlanUnableToSend, Screen);
         }
     }

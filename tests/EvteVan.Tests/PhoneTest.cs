@@ -96,6 +96,20 @@ namespace EvteVan.Tests
         protected static BusinessPlan ServerPlan() =>
             Api(() => JalralioBusinessPlan.GetBusinessPlan(App.ViewModel.AuthStudent.Id, App.ViewModel.AuthStudent.CompanyId));
 
+        // A touch while the backend cannot be reached.
+        protected void WithServerDown(Action touch)
+        {
+            Http.BaseUrl = "http://127.0.0.1:1/";
+            try
+            {
+                touch();
+            }
+            finally
+            {
+                Http.BaseUrl = Server.BaseUrl;
+            }
+        }
+
         // Back to the business-plan overview when its cloud icon is not on screen, then the icon until the sync's alert.
         protected void Sync()
         {

@@ -95,7 +95,6 @@ namespace EvteVan.Tests
 
             Tap("Done");
             Ticked("1 of 3");
-            Do("back");
             Sync();
             var products = ServerPlan().Products.Select(p => (p.Name, p.CategoryName, p.Price, p.PricePer));
             Assert.Equal(new[] { ("Rye bread", "Bakery", 3.25, "Item"), ("Coffee", "Drinks", 3d, "Item") }, products.OrderBy(p => p.Price).Reverse());
@@ -151,7 +150,6 @@ namespace EvteVan.Tests
             Assert.Matches(@"text: 1\. \w+", Screen);
             Tap("Done");
             Ticked("2 of 3");
-            Do("back");
             Sync();
             var ranked = ServerPlan().ValuesPropositions;
             Assert.Equal(new[] { "delivery", "freshness", "friendly_staff", "low_prices", "variety" }, ranked.Select(v => v.Code).OrderBy(c => c));
@@ -186,7 +184,6 @@ namespace EvteVan.Tests
 
             Do("back");
             Ticked("3 of 3");
-            Do("back");
             Sync();
             Assert.NotNull(ServerPlan().ActivitiesOverview.Single(a => a.Type == Activity.ActivityType.BrandValues).Completed);
             Tap("Business Finance");
@@ -219,7 +216,6 @@ namespace EvteVan.Tests
             Tap("NEXT");
             Tap("Done");
             Ticked("1 of 3");
-            Do("back");
             Sync();
             var none = (false, false, false, false);
             Assert.Equal(new[] { ("social_media", 1, none), ("website", 2, none), ("flyers", 3, none) },
@@ -250,7 +246,6 @@ namespace EvteVan.Tests
             Assert.Contains("Stay in touch", Screen);
             Tap("Done");
             Ticked("2 of 3");
-            Do("back");
             Sync();
             Assert.Equal(new[] { ("social_media", 1, true, false, true, false), ("website", 2, false, true, false, false), ("flyers", 3, false, false, true, false) }, ServerChannels());
 
@@ -274,7 +269,6 @@ namespace EvteVan.Tests
             Assert.Contains("label: 1. Website", Screen);
             Tap("Done");
             Ticked("3 of 3");
-            Do("back");
             Sync();
             Assert.Equal(new[] { ("social_media", 1, true, false, true, false), ("website", 2, false, true, true, true), ("flyers", 3, false, false, true, false) }, ServerChannels());
 

@@ -28,12 +28,6 @@ namespace EvteVan.Tests
             SecureStorageService.Instance.AddSectionToBeUploaded(BpSection.CompanyInfo);
         }
 
-        static string ServerCompanyName(Student student)
-        {
-            Http.AuthToken = student.AutenticationToken;
-            return Api(() => JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId)).CompanyInfo.Name;
-        }
-
         [Fact]
         public void ASecondStartResumesTheSessionOnTheOverview()
         {
@@ -102,15 +96,7 @@ namespace EvteVan.Tests
         public void SignOutWithTheServerUnreachableKeepsTheUserSignedIn()
         {
             SignIn(NewAccount());
-            Http.BaseUrl = "http://127.0.0.1:1/";
-            try
-            {
-                Menu("Sign out");
-            }
-            finally
-            {
-                Http.BaseUrl = Server.BaseUrl;
-            }
+            WithServerDown(() => Menu("Sign out"));
             Assert.Contains(AppResources.ErrorLogoutNoServer, Screen);
             Assert.DoesNotContain("(InitPage)", Screen);
             Assert.NotNull(SecureStorageService.Instance.AccessToken);
@@ -202,10 +188,9 @@ namespace EvteVan.Tests
             SignIn(email);
             Menu("Business Plan");
             QueueCompanyName("Acme Bakery");
-            Tap("offline_ok.png");
-            Assert.Contains(AppResources.SyncSuccessful, Screen);
+            Sync();
             Assert.True(string.IsNullOrEmpty(SecureStorageService.Instance.SectionsToUpload));
-            Assert.Equal("Acme Bakery", ServerCompanyName(ServerStudent(email)));
+            Assert.Equal("Acme Bakery", ServerPlan(email).CompanyInfo.Name);
         }
 
         // A failed sync keeps the sections and marks the icon; signing out then offers to sync them first.
@@ -216,15 +201,7 @@ namespace EvteVan.Tests
             SignIn(email);
             Menu("Business Plan");
             QueueCompanyName("Acme Bakery");
-            Http.BaseUrl = "http://127.0.0.1:1/";
-            try
-            {
-                Tap("offline_ok.png");
-            }
-            finally
-            {
-                Http.BaseUrl = Server.BaseUrl;
-            }
+            WithServerDown(() => Tap("offline_ok.png"));
             Assert.Contains(AppResources.SyncFailed, Screen);
             Assert.Equal("2|", SecureStorageService.Instance.SectionsToUpload);
             Answer("OK");
@@ -237,7 +214,7 @@ namespace EvteVan.Tests
             Assert.Contains(AppResources.SyncSuccessful, Screen);
             Answer("OK");
             Assert.StartsWith("== (InitPage) ==", Screen);
-            Assert.Equal("Acme Bakery", ServerCompanyName(ServerStudent(email)));
+            Assert.Equal("Acme Bakery", ServerPlan(email).CompanyInfo.Name);
         }
 
         [Fact]

@@ -121,8 +121,7 @@ namespace EvteVan.Tests
             Assert.Contains("button: START", Screen);
             Do("back");
             Assert.Contains("label: 16%", Screen);
-            Tap("offline_ok.png");
-            Answer("OK");
+            Sync();
 
             var company = ServerPlan(email).CompanyInfo;
             Assert.Equal(("Acme Bakes", "We bake bread.", "llc", "start_up"), (company.Name, company.Description, company.LegalEntity, company.GrowthStage));
