@@ -60,6 +60,8 @@ namespace EvteVan
 		protected override async void OnStart()
 		{
             base.OnStart ();
+            // Queued business-plan sections are uploaded every ten seconds while the app runs.
+            _ = BusinessPlanService.Instance.StartUpdateListener(10);
 
             if (!await ViewModel.IsLoggedIn())
             {

@@ -481,22 +481,19 @@ namespace EvteVan
                         }
 
 
-                        if (uploadFailures.Any())
+                        // Sections queued while the uploads ran were not sent by this pass, so
+                        // they stay queued.
+                        var failureString = string.Concat(SecureStorageService.Instance.SectionsToUpload.Split('|').Except(sectionArray).Select(s => $"{s}|"));
+                        foreach (var f in uploadFailures)
                         {
-                            var failureString = string.Empty;
-                            foreach (var f in uploadFailures)
-                            {
-                                failureString += $"{(int) f}|";
-                            }
-
-                            // The list is rewritten to hold only the failed sections, in the same
-                            // "n|" form it is read in. For example, if two sections with codes 3
-                            // and 7 fail, the stored value becomes "3|7|". The trailing empty
-                            // entry is skipped by the whitespace check on the next pass.
-                            SecureStorageService.Instance.SectionsToUpload = failureString;
+                            failureString += $"{(int) f}|";
                         }
-                        else
-                            SecureStorageService.Instance.SectionsToUpload = string.Empty;
+
+                        // The list is rewritten to hold only those and the failed sections, in
+                        // the same "n|" form it is read in. For example, if two sections with
+                        // codes 3 and 7 fail, the stored value becomes "3|7|". The trailing empty
+                        // entry is skipped by the whitespace check on the next pass.
+                        SecureStorageService.Instance.SectionsToUpload = failureString;
                     }
             }
             catch (UpdateException f)

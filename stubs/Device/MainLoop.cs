@@ -10,7 +10,7 @@ namespace DeviceStandIn
     sealed class MainLoop : SynchronizationContext, IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
     {
         readonly BlockingCollection<(SendOrPostCallback Callback, object State)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
-        readonly Thread thread = Thread.CurrentThread;
+        Thread thread;
         int requests;
 
         public MainLoop()
@@ -45,6 +45,7 @@ namespace DeviceStandIn
         // Runs posted work until nothing has run, and no request has been in flight, for the quiet spell, or until the end.
         public void RunUntilIdle(TimeSpan quiet, DateTime end)
         {
+            thread = Thread.CurrentThread;
             while (DateTime.UtcNow < end) {
                 if (queue.TryTake(out var work, quiet))
                     work.Callback(work.State);

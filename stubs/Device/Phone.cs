@@ -19,7 +19,9 @@ namespace DeviceStandIn
     {
         static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(200);
         static readonly TimeSpan Cap = TimeSpan.FromSeconds(20);
-        readonly MainLoop loop = new MainLoop();
+        // One main thread for the app's process: work an earlier start left running, such as a loop of the app's
+        // own, goes on on it after a new start, as on a phone that keeps the process.
+        static readonly MainLoop loop = new MainLoop();
         readonly Screen screen = new Screen();
         Activity activity;
 

@@ -3,6 +3,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using DeviceStandIn;
@@ -96,10 +98,15 @@ namespace EvteVan.Tests
         protected static BusinessPlan ServerPlan() =>
             Api(() => JalralioBusinessPlan.GetBusinessPlan(App.ViewModel.AuthStudent.Id, App.ViewModel.AuthStudent.CompanyId));
 
-        // A touch while the backend cannot be reached.
-        protected void WithServerDown(Action touch)
+        // A touch while the backend cannot be reached; or, reachable, while its host takes connections and
+        // answers no request, so that every call fails, the upload listener's too.
+        protected void WithServerDown(Action touch, bool reachable = false)
         {
-            Http.BaseUrl = "http://127.0.0.1:1/";
+            var host = new TcpListener(IPAddress.Loopback, 0);
+            host.Start();
+            if (reachable)
+                _ = Task.Run(async () => { while (true) using (await host.AcceptTcpClientAsync()) { } });
+            Http.BaseUrl = reachable ? $"http://{host.LocalEndpoint}/" : "http://127.0.0.1:1/";
             try
             {
                 touch();
@@ -107,6 +114,7 @@ namespace EvteVan.Tests
             finally
             {
                 Http.BaseUrl = Server.BaseUrl;
+                host.Stop();
             }
         }
 

@@ -20,9 +20,12 @@ namespace EvteVan.Tests
             Assert.False(string.IsNullOrEmpty(token));
             SecureStorageService.Instance.AddSectionToBeUploaded(BpSection.Mission, false);
             SecureStorageService.Instance.AddSectionToBeUploaded(BpSection.Mission, false);
-            Phone.Quit();
-
-            Launch();
+            // The backend is down, so the upload listener keeps the section queued.
+            WithServerDown(() =>
+            {
+                Phone.Quit();
+                Launch();
+            });
             Assert.Equal(token, SecureStorageService.Instance.AccessToken);
             Assert.Equal($"{(int)BpSection.Mission}|", SecureStorageService.Instance.SectionsToUpload);
         }

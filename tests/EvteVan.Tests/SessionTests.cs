@@ -201,15 +201,18 @@ namespace EvteVan.Tests
             SignIn(email);
             Menu("Business Plan");
             QueueCompanyName("Acme Bakery");
-            WithServerDown(() => Tap("offline_ok.png"));
-            Assert.Contains(AppResources.SyncFailed, Screen);
-            Assert.Equal("2|", SecureStorageService.Instance.SectionsToUpload);
-            Answer("OK");
-            Answer("OK");
-            Assert.Contains("FailSync.png", Screen);
+            WithServerDown(() =>
+            {
+                Tap("offline_ok.png");
+                Assert.Contains(AppResources.SyncFailed, Screen);
+                Assert.Equal("2|", SecureStorageService.Instance.SectionsToUpload);
+                Answer("OK");
+                Answer("OK");
+                Assert.Contains("FailSync.png", Screen);
 
-            Menu("Sign out");
-            Assert.Contains(AppResources.LogoutWarningMessage, Screen);
+                Menu("Sign out");
+                Assert.Contains(AppResources.LogoutWarningMessage, Screen);
+            }, reachable: true);
             Answer("OK");
             Assert.Contains(AppResources.SyncSuccessful, Screen);
             Answer("OK");

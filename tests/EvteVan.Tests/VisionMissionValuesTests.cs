@@ -102,12 +102,10 @@ namespace EvteVan.Tests
             Assert.StartsWith("== " + AppResources.OverviewSendBusinessPlan + " ==", Screen);
         }
 
-        [Fact]
-        public void YourBusinessSavesTheCompanyInfo()
+        // The four steps of Your business, up to its summary.
+        void YourBusiness(string name)
         {
-            var email = NewAccount();
-            OpenCard(email, 1);
-            Type("Business name", "Acme Bakes");
+            Type("Business name", name);
             Tap("NEXT");
             Type("Describe what", "We bake bread.");
             Tap("Next");
@@ -115,6 +113,14 @@ namespace EvteVan.Tests
             Tap("Next");
             Tap("Start-up");
             Tap("Next");
+        }
+
+        [Fact]
+        public void YourBusinessSavesTheCompanyInfo()
+        {
+            var email = NewAccount();
+            OpenCard(email, 1);
+            YourBusiness("Acme Bakes");
             Assert.Contains("label: Limited liability company (LLC)", Screen);
             Tap("Done");
             Assert.Contains("button: EDIT", Screen);
@@ -127,6 +133,18 @@ namespace EvteVan.Tests
             Assert.Equal(("Acme Bakes", "We bake bread.", "llc", "start_up"), (company.Name, company.Description, company.LegalEntity, company.GrowthStage));
             OpenCard(email, 1);
             Assert.Contains("label: We bake bread.", Screen);
+        }
+
+        // With no tap on the cloud icon, the upload listener sends the saved section within its delay.
+        [Fact]
+        public void ASavedSectionReachesTheServerByItself()
+        {
+            OpenCard(NewAccount(), 1);
+            YourBusiness("Lantern Books");
+            Tap("Done");
+            for (int i = 0; i < 100 && ServerPlan().CompanyInfo.Name != "Lantern Books"; i++)
+                Do("screen");
+            Assert.Equal("Lantern Books", ServerPlan().CompanyInfo.Name);
         }
 
         [Fact]
