@@ -40,6 +40,20 @@ namespace EvteVan.Tests
             Assert.Equal((cost.Code, 120d, 2, true), (saved.Code, saved.Amount, saved.Frequency, saved.SelectedAsIncurredCost));
         }
 
+        // Personal and shared values upload the same list side by side, so the personal one may read the stored
+        // values before the shared one lands; landing last, it still keeps the shared values.
+        [Fact]
+        public async Task SharedValuesSurviveThePersonalValuesUploadLandingLast()
+        {
+            var (_, student) = await NewOwner();
+            var values = new[] { "family", "health", "honesty" }
+                .Select((code, i) => new Values { ValueCode = code, PersonalRank = i + 1, CompanyRank = i == 0 ? 1 : -1, SelectedAsCompanyValue = i == 0 }).ToList();
+            Assert.True(await JalralioBusinessPlan.UpdateSection(student.Id, values, BpSection.PersonalValues));
+
+            var plan = await JalralioBusinessPlan.GetBusinessPlan(student.Id, student.CompanyId);
+            Assert.Equal(new[] { "family" }, plan.Values.Where(v => v.SelectedAsCompanyValue).Select(v => v.ValueCode));
+        }
+
         [Fact]
         public async Task WrongPasswordIsRefused()
         {

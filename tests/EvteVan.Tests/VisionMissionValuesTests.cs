@@ -29,15 +29,17 @@ namespace EvteVan.Tests
             (plan.CompanyInfo.Name, plan.CompanyInfo.Description, plan.CompanyInfo.LegalEntity, plan.CompanyInfo.GrowthStage) = ("Acme Bakes", "We bake bread.", "llc", "start_up");
             plan.Vision.SelectedVision = "Fresh food daily";
             plan.Mission.CompanyMission = "We bake for our town";
-            var values = new[] { "family", "health", "honesty", "ambition", "innovation" }
-                .Select((code, i) => new Values { ValueCode = code, PersonalRank = i + 1, CompanyRank = i < 2 ? i + 1 : -1, SelectedAsCompanyValue = i < 2 }).ToList();
+            // The personal values as ranked, then shared as the first two.
+            var codes = new[] { "family", "health", "honesty", "ambition", "innovation" };
+            var values = codes.Select((code, i) => new Values { ValueCode = code, PersonalRank = i + 1, CompanyRank = -1 }).ToList();
+            var shared = codes.Select((code, i) => new Values { ValueCode = code, PersonalRank = i + 1, CompanyRank = i < 2 ? i + 1 : -1, SelectedAsCompanyValue = i < 2 }).ToList();
             var saves = new List<Func<Task<bool>>>
             {
                 () => JalralioBusinessPlan.UpdateSection(student.Id, plan.CompanyInfo, BpSection.CompanyInfo),
                 () => JalralioBusinessPlan.UpdateSection(student.Id, values, BpSection.PersonalValues),
                 () => JalralioBusinessPlan.UpdateSection(student.Id, plan.Vision, BpSection.Vision),
                 () => JalralioBusinessPlan.UpdateSection(student.Id, plan.Mission, BpSection.Mission),
-                () => JalralioBusinessPlan.UpdateSection(student.Id, values, BpSection.CompanyValues),
+                () => JalralioBusinessPlan.UpdateSection(student.Id, shared, BpSection.CompanyValues),
             };
             foreach (var save in saves.Take(cards))
                 Assert.True(Api(save));

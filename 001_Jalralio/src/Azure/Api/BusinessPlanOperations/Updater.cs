@@ -55,10 +55,9 @@ namespace Jalralio.Azure.Api.BusinessPlanOperations
 							// is used for buying factors, value propositions and channel order.
 							v.PersonalRank = selected?.PersonalRank ?? -100d;
 							v.CompanyRank = selected?.CompanyRank ?? -100d;
-							// A PersonalValues save leaves SelectedAsCompanyValue as stored. Only
-							// a CompanyValues save rewrites that flag, from the flag of the value sent.
-							if (section == BpSection.CompanyValues)
-								v.SelectedAsCompanyValue = selected?.SelectedAsCompanyValue ?? false;
+							// Both saves send the whole list the app holds, so each rewrites the flag
+							// from the value sent, and the last to land keeps the user's choice.
+							v.SelectedAsCompanyValue = selected?.SelectedAsCompanyValue ?? false;
 						}
 						return await ActivitiesUpdater.UpdatePersonalValues(values);
 					}
