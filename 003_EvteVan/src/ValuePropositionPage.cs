@@ -181,7 +181,7 @@ namespace EvteVan
                 //Convert the saved value propositions to selectable items
                 List<SelectableItem> all = LocalizationConstants.CustomerPreferencesAllOptions();
                 List<string> selectedCodes = new List<string>();
-                var competitorPrefs = BusinessPlan.ValuesPropositions;
+                var competitorPrefs = BusinessPlan.ValuesPropositions.OrderBy(p => p.Rank);
                 foreach (var preference in competitorPrefs)
                 {
                     if (preference.Code != null && preference.Code != "")

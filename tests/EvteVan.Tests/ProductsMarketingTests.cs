@@ -159,6 +159,25 @@ namespace EvteVan.Tests
             Ticked("2 of 3");
         }
 
+        // A ranking saved before reopens in rank order, not in the server's row order, and Done keeps it.
+        [Fact]
+        public void ValuePropositionReopensInRankOrder()
+        {
+            var ranking = new[] { "freshness", "handmade", "friendly_staff", "low_prices", "delivery" };
+            var email = MarketAnalysedAccount((student, plan) =>
+            {
+                Save(student, new List<Product> { Bread }, BpSection.Products);
+                Save(student, ranking.Select((code, i) => new ValueProposition { Code = code, Rank = i + 1 }).ToList(), BpSection.ValuePropositions);
+            });
+            OpenRow(email, "Products and Services");
+            Tap("2 of 3");
+            Do($"tap {Line("Choose what your customers value most.") + 1}");
+            Assert.Matches(@"text: 1\. Freshness\n.*text: 2\. Handmade\n.*text: 3\. Friendly staff\n.*text: 4\. Low prices\n.*text: 5\. Delivery", Screen);
+            Tap("Done");
+            Sync();
+            Assert.Equal(ranking, ServerPlan().ValuesPropositions.OrderBy(v => v.Rank).Select(v => v.Code));
+        }
+
         [Fact]
         public void UniqueValuePropositionSetsOffersAgainstCompetitorsAndUnlocksBusinessFinance()
         {
