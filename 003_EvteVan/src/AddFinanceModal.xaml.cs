@@ -69,6 +69,7 @@ namespace EvteVan
 				this.OnPropertyChanged("Price");
 				this.OnPropertyChanged("SelectedItemName");
 				this.OnPropertyChanged("SelectedSegment");
+				this.OnPropertyChanged("SecondQuestionText");
 			}
 		}
 
@@ -87,6 +88,7 @@ namespace EvteVan
                 // valid indexes.
                 this.Model.FinanceName = itemNames[value].Value;
                 this.Model.Code = itemNames[value].Key;
+                this.OnPropertyChanged("SecondQuestionText");
             }
         }
 
@@ -171,6 +173,8 @@ namespace EvteVan
             }
         }
 
+        string ChosenItem => string.IsNullOrEmpty(Model.FinanceName) ? AppResources.FinanceItemNotChosen : Model.FinanceName;
+
         public string SecondQuestionText
         {
             get
@@ -179,9 +183,10 @@ namespace EvteVan
                 {
                     case FinanceType.PersonalBudget:
                     case FinanceType.BusinessBudget:
-                        return AppResources.PersonalBudgetPersonalCostsHowMuch;
+                        // The chosen name takes the place of "[item]"; before one is chosen, "it" does.
+                        return AppResources.PersonalBudgetPersonalCostsHowMuch.Replace("[item]", ChosenItem);
                     case FinanceType.PersonalIncome:
-                        return AppResources.PersonalBudgetPersonalIncomesHowMuch;
+                        return AppResources.PersonalBudgetPersonalIncomesHowMuch.Replace("[item]", ChosenItem);
                     case FinanceType.BusinessIncome:
                         // Only business income puts the company name into the question text.
                         return AppResources.BusinessFinanceBusinessIncomesHowMuch.replaceCompanyName(App.ViewModel.CompanyName);

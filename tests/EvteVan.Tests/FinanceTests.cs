@@ -66,6 +66,20 @@ namespace EvteVan.Tests
             return Do("tap " + lines.First(l => l.Contains(". button:")).Trim().Split('.')[0]);
         }
 
+        // The popup's amount question names the item once one is chosen.
+        [Fact]
+        public void TheAmountQuestionNamesTheChosenItem()
+        {
+            SignIn(NewAccount());
+            Menu("Business Plan");
+            Tap("Personal Finance");
+            Tap("START");
+            Tap("button: " + FontAwesomeIcons.Plus);
+            Assert.Contains("label: How much do you pay for it?", Screen);
+            Do($"pick {Line("picker:")} {Regex.Match(Screen, @"(\d+) Groceries[,\]]").Groups[1].Value}");
+            Assert.Contains("label: How much do you pay for Groceries?", Screen);
+        }
+
         [Fact]
         public void PersonalBudgetIncomeAssetsAndDebtsAreSavedWithAmountsAndFrequencies()
         {
