@@ -102,8 +102,8 @@ namespace EvteVan.Tests
         // answers no request, so that every call fails, the upload listener's too.
         protected void WithServerDown(Action touch, bool reachable = false)
         {
-            var host = new TcpListener(IPAddress.Loopback, 0);
-            host.Start();
+            var host = reachable ? new TcpListener(IPAddress.Loopback, 0) : null;
+            host?.Start();
             if (reachable)
                 _ = Task.Run(async () => { while (true) using (await host.AcceptTcpClientAsync()) { } });
             Http.BaseUrl = reachable ? $"http://{host.LocalEndpoint}/" : "http://127.0.0.1:1/";
@@ -114,7 +114,7 @@ namespace EvteVan.Tests
             finally
             {
                 Http.BaseUrl = Server.BaseUrl;
-                host.Stop();
+                host?.Stop();
             }
         }
 
