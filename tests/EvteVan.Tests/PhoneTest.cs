@@ -44,11 +44,12 @@ namespace EvteVan.Tests
             return Screen;
         }
 
-        // The app's start, keeping what an earlier start stored.
+        // The app's start, keeping what an earlier start stored; the API stays pointed where it is (inside
+        // WithServerDown, at the backend that is down).
         protected string Launch()
         {
             Phone = new Phone();
-            return Screen = Phone.Start(Server.BaseUrl);
+            return Screen = Phone.Start(Http.BaseUrl);
         }
 
         protected string Do(string command) => Screen = Phone.Do(command);
