@@ -13,14 +13,15 @@ namespace EvteVan
         {
             get { return viewModel; }
 
-            // Each assignment rebinds the page and starts Init on a thread-pool thread without
-            // awaiting it. Loading can therefore finish after the page has appeared.
+            // Each assignment rebinds the page and posts Init to the main thread, so it starts once
+            // the page is built, without awaiting it. Loading can therefore finish after the page
+            // has appeared.
             set
             {
                 viewModel = value;
                 BindingContext = viewModel;
 
-                Task.Run(async () => await Init());
+                Device.BeginInvokeOnMainThread(async () => await Init());
             }
         }
 

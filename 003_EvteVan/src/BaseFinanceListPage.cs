@@ -28,9 +28,9 @@ namespace EvteVan
             set {
                 viewModel = value;
                 BindingContext = viewModel;
-                // Task.Run keeps init off the calling thread. Any exception it throws is not
-                // observed here.
-                Task.Run(async () =>
+                // Posted to the main thread, so init starts once the page is built. Any exception it
+                // throws is not observed here.
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     await InitAsync();
                 });

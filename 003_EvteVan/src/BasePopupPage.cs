@@ -59,15 +59,15 @@ namespace EvteVan
 		public T ViewModel 
 		{
 			get => viewModel;
-			// Each assignment rebinds the page and starts InitAsync on a worker thread without
-			// awaiting it, so the view model may still be loading while the popup is shown and any
-			// exception goes unobserved.
+			// Each assignment rebinds the page and posts InitAsync to the main thread, so it starts
+			// once the popup is built, without awaiting it, so the view model may still be loading
+			// while the popup is shown and any exception goes unobserved.
 			set 
 			{
 				viewModel = value;
 				BindingContext = viewModel;
 
-				Task.Run(async () => await InitAsync());
+				Device.BeginInvokeOnMainThread(async () => await InitAsync());
 			}
 		}
 		public virtual async Task InitAsync()

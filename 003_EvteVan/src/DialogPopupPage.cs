@@ -62,10 +62,10 @@ namespace EvteVan
             {
                 viewModel = value;
                 BindingContext = viewModel;
-                // InitAsync runs on a background task and is not awaited, so the dialog can appear
-                // before initialisation finishes, and any exception it throws is not observed
-                // here.
-                Task.Run(async () => { await InitAsync(); });
+                // InitAsync is posted to the main thread, so it starts once the dialog is built; it is
+                // not awaited, so the dialog can appear before initialisation finishes, and any
+                // exception it throws is not observed here.
+                Device.BeginInvokeOnMainThread(async () => { await InitAsync(); });
             }
         }
 

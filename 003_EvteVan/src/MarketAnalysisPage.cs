@@ -48,7 +48,7 @@ namespace EvteVan
         {
             await base.InitAsync();
             // A section that is already complete jumps straight to the overview. The jump is
-            // marshalled to the UI thread because InitAsync may run on a background task.
+            // posted to the UI thread, so it runs after this load.
             if (await ViewModel.IsComplete())
             {
                 Device.BeginInvokeOnMainThread(() =>

@@ -68,8 +68,8 @@ namespace EvteVan
             await base.InitAsync();
             
             // Syncs the list's counter with any values restored from the saved plan before the
-            // user touches anything. This runs on a background task that can start before the
-            // constructor has made the list, so the update waits for the main thread.
+            // user touches anything. The update is posted to the main thread, after the constructor
+            // has made the list.
             Device.BeginInvokeOnMainThread(() => personalValuesList.UpdateSelectedCount(ViewModel.SelectedItemsCount));
             
             if (await ViewModel.IsComplete())

@@ -55,8 +55,8 @@ namespace EvteVan
         public SwappableContentPage()
         {
             BackgroundColor = EvteVan.Helpers.JalralioColors.BackgroundGray;
-            // Setting ViewModel also binds the page and starts InitAsync on a background task, so
-            // that work may still be running when the constructor returns.
+            // Setting ViewModel also binds the page and posts InitAsync to the main thread, so that
+            // work starts once the page is built.
             ViewModel = Activator.CreateInstance<T>();
 
             this.TitleLabel = new Label
@@ -235,9 +235,10 @@ namespace EvteVan
                 this.viewModel = value;
                 this.BindingContext = this.viewModel;
 
-                // Fire and forget: exceptions from InitAsync are not observed by the caller, and a
-                // new view model triggers a fresh init.
-                Task.Run(async () =>
+                // Fire and forget: the init is posted to the main thread, so it starts once the page
+                // is built; exceptions from InitAsync are not observed by the caller, and a new view
+                // model triggers a fresh init.
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     await this.InitAsync();
                 });

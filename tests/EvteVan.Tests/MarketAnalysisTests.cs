@@ -51,7 +51,7 @@ namespace EvteVan.Tests
                 Tap($"{i} of 5");
         }
 
-        // The card's button; its page fills itself off the main loop, so the screen is read until it shows.
+        // The card's button; its page fills itself after it shows, so the screen is read until that shows.
         void Start(int button, string shown)
         {
             Do($"tap {button}");

@@ -21,7 +21,7 @@ namespace EvteVan.Helpers
         public static LocalDbHelper Instance => instance ?? (instance = new LocalDbHelper());
 
         /// <summary>
-        /// Pages initialise on thread-pool tasks, so every use of the connection is serialised.
+        /// Work that continues off the main thread uses it too, so every use of the connection is serialised.
         /// </summary>
         private readonly object locker = new object();
 

@@ -115,9 +115,9 @@ namespace EvteVan.UI.Pages.Popup_Pages
         }
 
         /// <summary>
-        /// Assigning a view model rebinds the page and starts its InitAsync on a thread-pool task
-        /// without awaiting it. Its exceptions are not observed, and the page can appear before
-        /// initialization ends.
+        /// Assigning a view model rebinds the page and posts its InitAsync to the main thread, so it
+        /// starts once the page is built, without awaiting it. Its exceptions are not observed, and
+        /// the page can appear before initialization ends.
         /// </summary>
         public LocationPopupViewModel ViewModel
         {
@@ -126,7 +126,7 @@ namespace EvteVan.UI.Pages.Popup_Pages
             {
                 viewModel = value;
                 this.BindingContext = viewModel;
-                Task.Run(async () =>
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     await InitAsync();
                 });
