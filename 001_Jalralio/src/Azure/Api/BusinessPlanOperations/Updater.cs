@@ -302,6 +302,8 @@ namespace Jalralio.Azure.Api.BusinessPlanOperations
 							// stored slot's id, so the update targets an existing record.
 							if (!allEmployeesIds.Contains(employee.Id))
 							{
+								if (freeEmployee == null)
+									return false;
 								employee.Id = freeEmployee.Id;
 								employeesEndIds.Add(employee.Id);
 							}
