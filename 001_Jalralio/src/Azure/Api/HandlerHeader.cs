@@ -46,10 +46,15 @@ namespace Jalralio.Azure.Api
         /// </summary>
         public static bool NeedsUpdateVersion(string local, string remote)
         {
-            var localVersion = new Version(local);
-            var remoteVersion = new Version(remote);
+            var localVersion = FillMissingParts(new Version(local));
+            var remoteVersion = FillMissingParts(new Version(remote));
             var result = localVersion.CompareTo(remoteVersion);
             return result < 0;
+        }
+
+        private static Version FillMissingParts(Version version)
+        {
+            return new Version(version.Major, version.Minor, Math.Max(version.Build, 0), Math.Max(version.Revision, 0));
         }
     }
 }
