@@ -26,6 +26,11 @@ namespace Jalralio.Azure.Api
                     ZipCode = zipCode,
                 };
 
+                if (filters == null)
+                {
+                    filters = new Dictionary<String, String>();
+                }
+
                 // Only the exact answer "ID_NO" turns on the undocumented filter. Any other value,
                 // including empty, leaves it off.
                 if (!String.IsNullOrEmpty(undocumented) && undocumented.Equals("ID_NO"))
@@ -36,8 +41,8 @@ namespace Jalralio.Azure.Api
                 {
                     lenderFilters.Undocumented = null;
                     // This writes into the caller's dictionary, so the caller sees "undocumented"
-                    // set to "ID_YES" afterwards. A null filters dictionary throws here and the
-                    // method returns null.
+                    // set to "ID_YES" afterwards. A null filters dictionary was replaced by an
+                    // empty one above.
                     filters["undocumented"] = "ID_YES";
                 }
 
