@@ -22,6 +22,7 @@ namespace Jalralio.Azure.Api
         {
             try
             {
+                filters = filters ?? new Dictionary<String, String>();
                 ResourceFilters resourceFilters = new ResourceFilters()
                 {
                     ZipCode = zipCode,
@@ -34,8 +35,7 @@ namespace Jalralio.Azure.Api
                 else
                 {
                     resourceFilters.Undocumented = null;
-                    // This mutates the caller's dictionary, and throws if filters is null, which
-                    // makes the method return null.
+                    // This mutates the caller's dictionary.
                     filters["undocumented"] = "ID_YES";
                 }
 
