@@ -353,10 +353,11 @@ namespace Jalralio.Common
             }
 
         public static bool IsOperationsComplete(this BusinessPlan bp) {
-            var verifyProduct = IsProductsComplete(bp);
-            var verifyValueProposition = IsValuePropositionComplete(bp);
+            var verifyTeam = IsTeamComplete(bp);
+            var verifyKeyActivities = IsKeyActivitiesComplete(bp);
+            var verifyKeyPartnerships = IsKeyPartnershipsComplete(bp);
 
-            if (verifyProduct && verifyValueProposition) {
+            if (verifyTeam && verifyKeyActivities && verifyKeyPartnerships) {
                 return true;
             }
             else {
