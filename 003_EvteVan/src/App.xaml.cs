@@ -157,6 +157,7 @@ namespace EvteVan
 			}
 			catch (System.Exception)
 			{
+				return false;
 			}
 			finally
 			{
