@@ -154,7 +154,7 @@ namespace EvteVan
 
 					// Both the local settings and the student profile are updated only when the
 					// zip code changes, so an unchanged code makes no network call.
-					if (!App.ViewModel.AppUserSettings.LocationCode.Equals(zipCode))
+					if (App.ViewModel.AppUserSettings.LocationCode == null || !App.ViewModel.AppUserSettings.LocationCode.Equals(zipCode))
 					{
 						App.ViewModel.AppUserSettings.LocationCode = zipCode;
 						await App.ViewModel.LocalDbHelperInstance.SaveCurrentUserAppSettings(App.ViewModel.AppUserSettings);
