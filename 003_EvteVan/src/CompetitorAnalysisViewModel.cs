@@ -414,6 +414,13 @@ namespace EvteVan
 					thirdCompetitor.SellSameTargetInterests = this.thirdCompetitor.SimilarCustomInterests;
 					thirdCompetitor.SellSameLocation = this.thirdCompetitor.SimilarCustomerDistance;
 
+					if (BusinessPlan.CompetitiveAnalysis.Competitors.Count < 1)
+						BusinessPlan.CompetitiveAnalysis.Competitors.Add(firstCompetitor);
+					if (BusinessPlan.CompetitiveAnalysis.Competitors.Count < 2)
+						BusinessPlan.CompetitiveAnalysis.Competitors.Add(secondCompetitor);
+					if (BusinessPlan.CompetitiveAnalysis.Competitors.Count < 3)
+						BusinessPlan.CompetitiveAnalysis.Competitors.Add(thirdCompetitor);
+
 					// Flags the competitor-profile section so the updated answers are queued for
 					// upload.
 					SecureStorageService.Instance.AddSectionToBeUploaded(BpSection.CompetitiveAnalysisCompetitorProfiles, true);
