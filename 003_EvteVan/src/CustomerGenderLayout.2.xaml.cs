@@ -58,6 +58,7 @@ namespace EvteVan
 			plusFemale.Image = "Plus.svg";
 			minusOther.Image = "Minus.svg";
 			plusOther.Image = "Plus.svg";
+			updateGraph ();
 
 			shouldShow ();
 
@@ -471,9 +472,18 @@ namespace EvteVan
 		/// </summary>
 		void updateGraph() {
 			maleBar.TranslationX = gender_allocations [0] * 1.5;
+			maleDisplayBackground.TranslationX = maleBar.TranslationX;
+			maleDisplay.TranslationX = maleBar.TranslationX;
+			maleDisplay.Text = gender_allocations [0] + "%";
 			femaleBar.TranslationX = gender_allocations [1] * 1.5;
+			femaleBackground.TranslationX = femaleBar.TranslationX;
+			femaleDisplay.TranslationX = femaleBar.TranslationX;
+			femaleDisplay.Text = gender_allocations [1] + "%";
 
 			otherBar.TranslationX = gender_allocations [2] * 1.5;
+			otherBackground.TranslationX = otherBar.TranslationX;
+			otherDisplay.TranslationX = otherBar.TranslationX;
+			otherDisplay.Text = gender_allocations [2] + "%";
 		}
 #endif
 	}
