@@ -8,6 +8,7 @@ namespace EvteVan
     public partial class CustomerGenderLayout : Grid
     {
         private bool isInitialized = false;
+        private double allocatedWidth;
         private double onePercentWidth;
         private const double widthOfIndicator = 30;
         private const double spacingFromGridToMinus = 35;
@@ -56,9 +57,9 @@ namespace EvteVan
         {
             base.OnSizeAllocated(width, height);
 
-            // The per-percent width is measured once, from the first positive width; later resizes
-            // keep the old scale.
-            if (isInitialized)
+            // The per-percent width is measured from the first positive width and again whenever
+            // the width changes.
+            if (isInitialized && width == allocatedWidth)
             {
                 return;
             }
@@ -68,6 +69,7 @@ namespace EvteVan
             if (width > 0)
             {
                 isInitialized = true;
+                allocatedWidth = width;
 
                 int padding = 20;
 
@@ -81,6 +83,10 @@ namespace EvteVan
                 // Example: a 400-wide control on iOS gives 400 - 20 - 30 - 5 - 1 - 35 - 30 - 10 -
                 // 30 - 20 = 219, so each percent is 2.19 wide.
                 onePercentWidth = totalWidth / 100;
+
+                updateMale();
+                updateFemale();
+                updateOther();
             }
         }
 
@@ -148,7 +154,7 @@ namespace EvteVan
             setupGraphGridColumns();
 
             // Runs before any size is known, so initial bars are drawn with onePercentWidth at 0
-            // and only correct on the next value change.
+            // and are redrawn once a size is allocated.
             updateMale();
             updateFemale();
             updateOther();
