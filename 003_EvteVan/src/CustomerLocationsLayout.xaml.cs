@@ -138,6 +138,11 @@ namespace EvteVan
                 // Until the first positive width arrives this stays 0, so any update before then
                 // puts every circle, label and bar at position 0.
                 onePercentWidth = workableSpace / 100;
+
+                updateWalkingDistace();
+                updateShortRide();
+                updateLongRide();
+                updateOnline();
             }
         }
 
