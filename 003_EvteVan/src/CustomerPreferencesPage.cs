@@ -56,6 +56,7 @@ namespace EvteVan
 		{
 			base.OnDisappearing();
             importantBuyingFactors.SelectedItemChanged -= SingleQuestionlayout_SelectedItemChanged;
+			ViewModel.RankingComplete -= NextButtonDelegate;
 		}
 
 		public override async Task InitAsync()
