@@ -156,9 +156,12 @@ namespace EvteVan
             saveButton.Clicked += SaveButton_Clicked;
             closeButton.Clicked += (sender, e) =>
             {
-                // Closing this way only pops the page; the task awaited in Show is never
-                // completed, so that caller keeps waiting.
-                Navigation.PopPopupAsync();
+                // Closing this way completes the task awaited in Show with a default result, and
+                // Show then pops the page; without Show, the page is popped here.
+                if (_tcs != null)
+                    _tcs.TrySetResult(default(U));
+                else
+                    Navigation.PopPopupAsync();
             };
         }
 
@@ -176,12 +179,21 @@ namespace EvteVan
             return result;
         }
 
+        protected override bool OnBackgroundClicked()
+        {
+            if (_tcs == null)
+                return base.OnBackgroundClicked();
+            if (CloseWhenBackgroundIsClicked)
+                _tcs.TrySetResult(default(U));
+            return false;
+        }
+
         private async void SaveButton_Clicked(object sender, EventArgs e)
         {
             var result = await viewModel.SaveAsync();
-            // SetResult throws if the task already has a result, so a second save click on the
-            // same shown page fails; before Show, _tcs is null and nothing is set.
-            _tcs?.SetResult(result);
+            // A second save click on the same shown page keeps the first result; before Show,
+            // _tcs is null and nothing is set.
+            _tcs?.TrySetResult(result);
         }
     }
 }

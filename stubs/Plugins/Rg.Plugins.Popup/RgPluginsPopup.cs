@@ -77,6 +77,13 @@ namespace Rg.Plugins.Popup.Pages
         /// true to stay open.
         /// </summary>
         protected override bool OnBackButtonPressed() => false;
+
+        /// <summary>
+        /// A tap on the background around the content; the popup closes when this returns true.
+        /// </summary>
+        protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
+
+        internal bool SendBackgroundClicked() => OnBackgroundClicked();
     }
 }
 
@@ -138,7 +145,7 @@ namespace Rg.Plugins.Popup.Services
         /// </summary>
         public void SendBackgroundClicked()
         {
-            if (popupStack.Count > 0 && popupStack[^1].CloseWhenBackgroundIsClicked)
+            if (popupStack.Count > 0 && popupStack[^1].SendBackgroundClicked())
                 PopAsync();
         }
     }
