@@ -173,6 +173,7 @@ namespace EvteVan
             EmailAddress = student.Email;
 
             // Runs last, after the text fields have been filled.
+            male = female = nonBinary = false;
             SelectGender(student.Gender);
         }
 
@@ -219,14 +220,13 @@ namespace EvteVan
                     // Sends the UI language along with the profile update.
                     string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
                     // The local profile and menu layout are updated only when the server accepts
-                    // the update, yet true is returned either way.
+                    // the update, and true is returned only then.
                     if (await JalralioAuth.UpdateUserProfile(userProfile, language))
                     {
                         App.ViewModel.AuthStudent = userProfile;
                         (App.Master.Master as MasterPage)?.ForceProfileLayout();
+                        return true;
                     }
-
-                    return true;
 
                 }
             }

@@ -114,6 +114,10 @@ namespace EvteVan.Tests
             Tap("Continue");
             Tap("Woman");
             Type("e.g. 1985", "1985");
+            WithServerDown(() => Tap("Continue"));
+            Assert.DoesNotContain(AppResources.EditProfileUpdatedSuccessfully, Screen);
+            Assert.StartsWith("== " + AppResources.TextProfile, Screen);
+            Answer("Ok");
             Tap("Continue");
             Answer("OK");
             Tap("toolbar: menu");
