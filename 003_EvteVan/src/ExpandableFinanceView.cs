@@ -100,7 +100,7 @@ namespace EvteVan
 
         public static readonly Xamarin.Forms.BindableProperty FinanceModelsProperty = Xamarin.Forms.BindableProperty.Create("FinanceModels", typeof(System.Collections.Generic.IEnumerable<FinanceModel>),
                                                                                typeof(System.Collections.Generic.IEnumerable<FinanceModel>), null,
-                                                                               Xamarin.Forms.BindingMode.OneWay, null, null);
+                                                                               Xamarin.Forms.BindingMode.OneWay, null, UpdateModels);
         public System.Collections.Generic.IEnumerable<FinanceModel> FinanceModels
         {
             get { return (System.Collections.Generic.IEnumerable<FinanceModel>)GetValue(FinanceModelsProperty); }
@@ -119,11 +119,11 @@ namespace EvteVan
             var expandable = sender as ExpandableFinanceView;
 
             //get the value of our label
-            double num = double.Parse(newValue as string, System.Globalization.NumberStyles.Currency, null);
+            double num = newValue == null ? 0 : double.Parse(newValue as string, System.Globalization.NumberStyles.Currency, null);
 
             // The check reads the title label's current text, so Title has to be set before Price
             // for a "net" entry to be coloured. For other titles the colour is left as it is.
-            if (expandable.titleLabel.Text.ToLower().Contains("net"))
+            if (expandable.titleLabel.Text?.ToLower().Contains("net") == true)
             {
                 if (num > 0)
                     expandable.priceLabel.TextColor = Xamarin.Forms.Color.Green;
@@ -160,6 +160,7 @@ namespace EvteVan
             // thread.
             Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
             {
+                expandable.DetailsList.ItemsSource = models;
                 // "C0" rounds to whole currency units, so 1234.56 shows as "$1,235" in en-US.
                 expandable.priceLabel.Text = total.ToString("C0") ?? "$0.00";
 
