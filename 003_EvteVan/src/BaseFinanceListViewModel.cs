@@ -117,8 +117,8 @@ namespace EvteVan
 
         /// <summary>
         /// Debts and assets are plain sums. Other types become a monthly figure: a day ×30, a week
-        /// ×4, a year ÷12, month and fixed as is. Example: 10 a day plus 120 a year gives 300 + 10
-        /// = 310. A frequency not listed adds nothing.
+        /// ×4, a year ÷12, month and fixed as is, variable by its monthly cost. Example: 10 a day
+        /// plus 120 a year gives 300 + 10 = 310.
         /// </summary>
         public string Total
         {
@@ -153,6 +153,9 @@ namespace EvteVan
                                 break;
                             case FinanceFrequency.Fixed:
                                 sum += finance.DollarValue;
+                                break;
+                            case FinanceFrequency.Variable:
+                                sum += finance.GetMonthlyCost();
                                 break;
                         }
                     }

@@ -220,6 +220,9 @@ namespace EvteVan
                     case FinanceFrequency.Fixed:
                         monthlyCost += (cost.DollarValue);
                         break;
+                    case FinanceFrequency.Variable:
+                        monthlyCost += cost.GetMonthlyCost();
+                        break;
                 }
             }
 

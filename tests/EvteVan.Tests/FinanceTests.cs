@@ -199,9 +199,9 @@ namespace EvteVan.Tests
                 new FinanceModel("e", "e", 50, FinanceType.PersonalBudget, FinanceFrequency.Fixed),
                 new FinanceModel("f", "f", 999, FinanceType.PersonalBudget, FinanceFrequency.Variable),
             };
-            // 300 + 40 + 100 + 100 + 50 + 0.
-            Assert.Equal(590, items.GetTotalCost());
-            Assert.Equal(Monthly(590), new PersonalBudgetViewModel { FinanceType = FinanceType.PersonalBudget, Finances = items }.Total);
+            // 300 + 40 + 100 + 100 + 50 + 999 / 12.
+            Assert.Equal(673.25, items.GetTotalCost());
+            Assert.Equal(Monthly(673.25), new PersonalBudgetViewModel { FinanceType = FinanceType.PersonalBudget, Finances = items }.Total);
             Assert.Equal(Money(2369), new PersonalDebtsViewModel { FinanceType = FinanceType.PersonalDebts, Finances = items }.Total);
         }
 
