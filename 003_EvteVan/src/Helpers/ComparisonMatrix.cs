@@ -38,8 +38,8 @@ namespace EvteVan.Helpers
             // Counts answers given through set only, not the entries filled in by inference.
             ExplicitCount++;
             updateSingle(a, b, value);
-            // Any value other than ">" is mirrored as ">", so "<" and "=" both become ">" on the
-            // reverse side.
+            // "=" is mirrored as "=", and any other value than ">" is mirrored as ">", so "<"
+            // becomes ">" on the reverse side.
             updateSingle(b, a, opposite(value));
         }
 
@@ -70,7 +70,7 @@ namespace EvteVan.Helpers
             {
                 foreach (var item in Items)
                 {
-                    if (String.IsNullOrEmpty(Matrix[a][item.Code]))
+                    if (String.IsNullOrEmpty(Matrix[a][item.Code]) && !String.IsNullOrEmpty(Matrix[b][item.Code]))
                     {
                         updateSingle(a, item.Code, Matrix[b][item.Code]);
                     }
@@ -95,8 +95,8 @@ namespace EvteVan.Helpers
 
         public String opposite(String value)
         {
-            // Anything but ">" maps to ">", including "=" and empty.
-            return value == ">" ? "<" : ">";
+            // "=" maps to "=", and anything else but ">" maps to ">", including empty.
+            return value == ">" ? "<" : value == "=" ? "=" : ">";
         }
     }
 }
