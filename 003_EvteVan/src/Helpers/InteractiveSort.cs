@@ -168,11 +168,11 @@ namespace EvteVan.Helpers {
                     case 1://already greater, insert before
                         inProgress = false;
                         return left + 0;
-                    // The item stays at index. Returning null with no pair makes InsertionSort
-                    // advance without inserting.
+                    // The item goes just after left. When left + 1 equals index the insert
+                    // leaves it where it is.
                     default:
                         inProgress = false;
-                        result = null; //equal and not greater also go here
+                        result = left + 1; //equal and not greater also go here
                         return result;
                 }
             }
