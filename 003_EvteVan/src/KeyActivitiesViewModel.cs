@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Reflection;
 using Jalralio.Common.Models;
 using Jalralio.Common.enums;
 using EvteVan.ViewModels;
@@ -47,12 +48,12 @@ namespace EvteVan
             List<KeyActivity> keyAct = new List<KeyActivity>();
 
             foreach (var keyActivity in BusinessPlan.KeyActivities) {
-                keyAct.Add(keyActivity);
+                keyAct.Add(copyActivity(keyActivity));
             }
 
             KeyActivities = keyAct;
             // Holds a separate list object, so later edits that replace KeyActivities do not
-            // change it; the activity objects themselves are shared.
+            // change it; the activity objects are shared with KeyActivities, not with the plan.
             originalKeyActivities = KeyActivities.ToList ();
         }
 
@@ -107,6 +108,13 @@ namespace EvteVan
 
         }
 
+        private static KeyActivity copyActivity(KeyActivity activity)
+        {
+            return (KeyActivity)typeof(object)
+                .GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(activity, null);
+        }
+
         /// <summary>
         /// Assigning a new list raises the change notification that a mutated list would not.
         /// </summary>
@@ -132,7 +140,7 @@ namespace EvteVan
             foreach (var keyActivity in this.KeyActivities) {
                 var exists = BusinessPlan.KeyActivities.FirstOrDefault (ka => ka.Name == keyActivity.Name);
                 if (exists == null) {
-                    BusinessPlan.KeyActivities.Add (keyActivity);
+                    BusinessPlan.KeyActivities.Add (copyActivity(keyActivity));
                 }
             }
             //creates key activities if it does not exist
