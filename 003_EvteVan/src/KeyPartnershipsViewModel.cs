@@ -80,6 +80,14 @@ namespace EvteVan
 		public void AddOrUpdatePartnership(KeyPartnership partnership)
 		{
 			var updatedTypePartnershipWithPartnerships = TypePartnershipWithPartnerships.ToList();
+			foreach (var oldType in updatedTypePartnershipWithPartnerships.Where(p => p.Type.ToLower() != partnership.Type.ToLower() && p.KeyPartnerships.Contains(partnership)).ToList())
+			{
+				oldType.KeyPartnerships.Remove(partnership);
+				if (oldType.KeyPartnerships.Count == 0)
+				{
+					updatedTypePartnershipWithPartnerships.Remove(oldType);
+				}
+			}
 			var typePartnership = updatedTypePartnershipWithPartnerships.FirstOrDefault(p => p.Type.ToLower() == partnership.Type.ToLower());
 			if (typePartnership == null)
 			{
