@@ -49,6 +49,9 @@ namespace EvteVan.Tests
             Assert.Contains("SoMa Bookkeeping Workshop", Screen);
 
             Tap("FILTERS");
+            Field(AppResources.ResQuestionDoAnyFollowingApplyToYou);
+            Assert.Contains("Native American", Screen);
+            Do("back");
             Field("What kind of help");
             Tap("Business planning");
             Tap("SAVE");

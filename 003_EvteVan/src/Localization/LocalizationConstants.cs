@@ -1137,7 +1137,7 @@ namespace EvteVan.Localization
             list.Add(new SelectableItem(CodeResources.LGBTQCode, AppResources.LGBTQ));
             list.Add(new SelectableItem(CodeResources.VeteranCode, AppResources.Veteran));
             list.Add(new SelectableItem(CodeResources.DisabledCode, AppResources.Disabled));
-            list.Add(new SelectableItem(CodeResources.NativeAmericanCode, AppResources.Immigrant));
+            list.Add(new SelectableItem(CodeResources.NativeAmericanCode, AppResources.NativeAmerican));
             list.Add(new SelectableItem(CodeResources.UndocumentedCode, AppResources.Undocumented));
 
             return list;
