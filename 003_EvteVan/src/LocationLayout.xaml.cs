@@ -24,7 +24,7 @@ namespace EvteVan
         }
 
         /// <summary>
-        /// Keeps the editor digits-only. Text that does not parse as a double reverts to the
+        /// Keeps the editor digits-only. Text that is not all digits reverts to the
         /// previous text, or to "" when there was none.
         /// </summary>
         void OnTextChanged(object sender, TextChangedEventArgs e)
@@ -35,9 +35,9 @@ namespace EvteVan
 
             var isValid = e.NewTextValue.ToCharArray().All(char.IsDigit);
 
-            // Digit-only text always parses, so isValid is already true on this path. For example,
-            // typing "a" after "12" fails to parse, and the text reverts to "12".
-            if (!double.TryParse(e.NewTextValue, out var digit))
+            // Only text with a non-digit character reaches this path, so isValid is false here. For example,
+            // typing "a" after "12" is not all digits, and the text reverts to "12".
+            if (!isValid)
             {
                 // Setting Text here raises TextChanged again, this time with the restored value,
                 // which passes and stops the recursion.
