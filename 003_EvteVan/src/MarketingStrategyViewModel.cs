@@ -166,14 +166,18 @@ namespace EvteVan
 
                 case 1:
 
-                // Step 1 writes positions 1..n in list order, e.g. three channels get 1, 2, 3, and
+                // Step 1 writes positions 1..n in the overview's order, e.g. three channels get 1, 2, 3, and
                 // marks the section for upload.
                 int order = 1;
 
-                foreach (var item in BusinessPlan.Channels)
+                foreach (var sorted in SortedItems)
                 {
-                    item.OrderList = order;
-                    order++;
+                    var item = BusinessPlan.Channels.FirstOrDefault(c => c.ValueCode == ((SelectableItem)sorted).Code);
+                    if (item != null)
+                    {
+                        item.OrderList = order;
+                        order++;
+                    }
                 }
 
                 SecureStorageService.Instance.AddSectionToBeUploaded(Jalralio.Common.enums.BpSection.ConnectingWithCustomers, true);
