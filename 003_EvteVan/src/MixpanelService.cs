@@ -265,6 +265,10 @@ namespace EvteVan
                         return false;
                     }
                 }
+                else
+                {
+                    App.ViewModel.AuthStudent.MixpanelUniqueId = App.ViewModel.UuidGlobal;
+                }
 
                 await Jalralio.Azure.Api.JalralioAuth.UpdateUserProfile(App.ViewModel.AuthStudent, language);
                 // Not awaited: the event below is tracked without waiting for the profile save,
@@ -314,10 +318,19 @@ namespace EvteVan
             // Both ids take the new value before validation. A failed attempt later clears only
             // the student's id, so UuidGlobal keeps the GUID.
             App.ViewModel.UuidGlobal = uniqueId;
-            var result = await Jalralio.Azure.Api.JalralioAuth.ValidateMixpanelId(uniqueId, App.ViewModel.AuthStudent.Id.ToString());
-            if (result)
+            bool result;
+            try
             {
-                result = await SaveUser(App.ViewModel.AuthStudent);
+                result = await Jalralio.Azure.Api.JalralioAuth.ValidateMixpanelId(uniqueId, App.ViewModel.AuthStudent.Id.ToString());
+                if (result)
+                {
+                    result = await SaveUser(App.ViewModel.AuthStudent);
+                }
+            }
+            catch
+            {
+                isUserUpdating = false;
+                throw;
             }
             if (result)
             {
