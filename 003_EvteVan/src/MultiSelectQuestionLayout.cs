@@ -150,9 +150,10 @@ namespace EvteVan
 				BackgroundColor = Color.Transparent,
 				HasUnevenRows = true
 			};
-			// This layout has no hint, but updateIndicator still reads this field, so it must not
+			// This layout has no hint, but updateIndicator still reads these fields, so they must not
 			// stay null; the frame is never added to the grid.
 			countIndicator = new Frame();
+			indicatorLabel = new Label();
 
 			this.Children.Add(SelectableList);
 
