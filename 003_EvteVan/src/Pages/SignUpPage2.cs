@@ -359,7 +359,8 @@ namespace EvteVan.Pages
             // All returns true for an empty sequence, so clearing the field takes the else branch
             // and sets BirthYear to 0. When the text holds a non-digit, BirthYear keeps its
             // previous value and only BirthYearOk is cleared.
-            if (!e.NewTextValue.ToCharArray().All(Char.IsDigit))
+            int birthYear = 0;
+            if (!e.NewTextValue.ToCharArray().All(Char.IsDigit) || (!string.IsNullOrEmpty(e.NewTextValue) && !int.TryParse(e.NewTextValue, out birthYear)))
             {
                 // The alert is not awaited, so the handler returns at once and the check above
                 // runs again on every keystroke.
@@ -371,7 +372,7 @@ namespace EvteVan.Pages
                 ViewModel.BirthYearOk = true;
                 // For example, "1990" gives 1990 and "" gives 0. Birth year has no binding, so
                 // this handler is the only place the view model receives it.
-                ViewModel.BirthYear = string.IsNullOrEmpty(e.NewTextValue) ? 0 : int.Parse(e.NewTextValue);
+                ViewModel.BirthYear = string.IsNullOrEmpty(e.NewTextValue) ? 0 : birthYear;
             }
         }
 
