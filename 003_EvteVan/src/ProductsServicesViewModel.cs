@@ -94,6 +94,13 @@ namespace EvteVan
             // CategoriesWithProducts reference and raises the change.
             var products = CategoriesWithProducts.ToList();
             var category = products.FirstOrDefault(p => p.CategoryName.ToLower() == product.CategoryName.ToLower());
+            var oldCategory = products.FirstOrDefault(c => c != category && c.Products.Contains(product));
+            if (oldCategory != null)
+            {
+                oldCategory.Products.Remove(product);
+                if (oldCategory.Products.Count == 0)
+                    products.Remove(oldCategory);
+            }
             if (category == null)
             {
                 // An id is drawn only when the product starts a new category; products added to an
@@ -206,7 +213,11 @@ namespace EvteVan
                         {
                             // A product whose id is already in the rebuilt list gets a new id
                             // seeded from the old one, in the range 1 to 999999.
-                            product.Id = new Random(product.Id).Next(1, 1000000);
+                            var random = new Random(product.Id);
+                            do
+                            {
+                                product.Id = random.Next(1, 1000000);
+                            } while (BusinessPlan.Products.Any(prod => prod.Id == product.Id));
                             BusinessPlan.Products.Add(product);
                         }
                     }
