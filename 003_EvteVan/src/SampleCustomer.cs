@@ -111,7 +111,7 @@ namespace EvteVan
 					{
 						var occupationSelected = LocalizationConstants.CustomerEmploymentIndustry()
 													.Find(occ => OccupationCode == occ.Code);
-						formatted += "\n• " + occupationSelected.DisplayValue;
+						formatted += "\n• " + (occupationSelected?.DisplayValue ?? OccupationCode);
 					}
 
 					string costCounter = AppResources.CustomerAnalysisPsMake;
@@ -131,7 +131,7 @@ namespace EvteVan
 					{
 						var educationSelected = LocalizationConstants.CustomerEducation()
 													  .Find(edu => EducationCode == edu.Code);
-						formatted += "\n• " + educationSelected.DisplayValue;
+						formatted += "\n• " + (educationSelected?.DisplayValue ?? EducationCode);
 					}
 					// The check here is IsNullOrEmpty, so a whitespace-only LivingDistance still
 					// wins over the code.
