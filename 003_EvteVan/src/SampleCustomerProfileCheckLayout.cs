@@ -72,7 +72,10 @@ namespace EvteVan
 		{
 			// Sizing runs once; later size changes, such as rotation, keep the first button size.
 			if (isInitialized)
+			{
+				base.OnSizeAllocated(width, height);
 				return;
+			}
 
 			// Early passes may report a width of zero or less; those are skipped and the flag
 			// stays unset so a later pass can size the buttons.
