@@ -90,9 +90,8 @@ namespace EvteVan
         {
             foreach (var activity in BusinessPlan.KeyActivities.ToList())
             {
-                // Dictionary.Add throws on a duplicate name, so two activities with the same name
-                // stop initialisation.
-                keyActivities.Add(activity.Name, activity.IsDevelopmentArea);
+                // A repeated name overwrites the earlier entry, so each name appears once.
+                keyActivities[activity.Name] = activity.IsDevelopmentArea;
             }
 
             LoadCurrentQuestion();
