@@ -545,6 +545,16 @@ namespace EvteVan
                 this.swappableViews[this.ViewModel.CurrentIndex] = null;
             }
 
+            if (this.ViewModel.CurrentIndex == this.swappableViews.Count - 1)
+            {
+                if (IsRedoEnabled)
+                {
+                    this.hideRedo();
+                }
+
+                UpdateNextButton();
+            }
+
             this.ViewModel.CurrentIndex = 0;
 
             await this.swapContent();
