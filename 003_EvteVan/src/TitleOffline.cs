@@ -113,13 +113,15 @@ namespace EvteVan {
                     // The event is recorded on every tap that reaches this point, whatever the
                     // sync outcome.
                     MixpanelService.Instance.SaveEvent(MixpanelService.EventName.OfflineSyncClicked, null);
-                    // Only reached when nothing throws; an exception skips it and leaves IsLoading
-                    // true, so later taps return at the guard.
+                    // Only reached when nothing throws; the catch blocks below clear IsLoading
+                    // when an exception skips it.
                     IsLoading = false;
 
                 } catch (UpdateException) {
+                    IsLoading = false;
                     UpdateAlert.ShowAlert ();
                 } catch (Exception e1) {
+                    IsLoading = false;
                 }
             };
         }
