@@ -64,7 +64,7 @@ namespace EvteVan.UI.Controls
         {
             // Read once so the null check and Execute see the same command; without a bound
             // command, or when CanExecute is false, the edit is ignored.
-            var editCommand = EditCommand;
+            var editCommand = (ICommand)GetValue(EditCommandProperty);
 
             if (editCommand != null && editCommand.CanExecute(obj))
             {
@@ -76,7 +76,7 @@ namespace EvteVan.UI.Controls
         {
             // Raised through OnItemRemove. Rows have SelectionMode None, so this and edit are the
             // only ways a row reports back.
-            var removeCommand = RemoveCommand;
+            var removeCommand = (ICommand)GetValue(RemoveCommandProperty);
 
             if (removeCommand != null && removeCommand.CanExecute(obj))
             {
