@@ -72,7 +72,7 @@ namespace EvteVan.UI.Layouts.Filters
 		{
 			List<String> values = new List<string> ();
 			// Iterates over a copy, so selection changes made meanwhile do not break the loop.
-			foreach (SelectableItem item in viewModel.ItemsInList.ToList ()) {
+			foreach (SelectableItem item in viewModel.ItemsInList?.ToList () ?? new List<SelectableItem> ()) {
 				if (item.IsSelected) {
 					values.Add (asCode ? item.Code : item.DisplayValue);
 				}
