@@ -322,6 +322,21 @@ namespace EvteVan.UI.Pages.Popup_Pages
             popupField.RollBackField();
         }
 
+        protected override bool OnBackgroundClicked()
+        {
+            if (CloseWhenBackgroundIsClicked)
+            {
+                CancelButton_Clicked(this, EventArgs.Empty);
+            }
+            return false;
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            CancelButton_Clicked(this, EventArgs.Empty);
+            return true;
+        }
+
         private async Task<string> SaveAsync()
         {
             // Returns the field value, or an empty string when there is no field or no value. A
