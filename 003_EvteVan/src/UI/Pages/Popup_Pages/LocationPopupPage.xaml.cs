@@ -149,14 +149,14 @@ namespace EvteVan.UI.Pages.Popup_Pages
             // The zip code is sent from the raw input text rather than from the result that was
             // stored locally.
             await ViewModel.UpdateZipCode(SecureStorageService.Instance.Profile.Id, ViewModel.LookUpInputText);
-            _tcs?.SetResult(result);
+            _tcs?.TrySetResult(result);
         }
 
         private async void CancelButton_Clicked(object sender, EventArgs e)
         {
             // Unlike the filters popup, there is no single-tap guard here. A second tap after
-            // completion would call SetResult again on the same task.
-            _tcs?.SetResult(Constants.CancelButtonTitle);
+            // completion calls TrySetResult again on the same task, which has no effect.
+            _tcs?.TrySetResult(Constants.CancelButtonTitle);
         }
 
         public async Task<string> Show()
