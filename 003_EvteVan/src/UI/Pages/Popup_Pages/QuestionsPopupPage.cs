@@ -72,6 +72,19 @@ namespace EvteVan.UI.Pages.Popup_Pages
 			_tcs?.TrySetResult(Constants.CancelButtonTitle);
 		}
 
+		protected override bool OnBackgroundClicked()
+		{
+			// Answer as "not now" and keep the page; Show() pops it once the result is set.
+			_tcs?.TrySetResult(Constants.CancelButtonTitle);
+			return false;
+		}
+
+		protected override bool OnBackButtonPressed()
+		{
+			_tcs?.TrySetResult(Constants.CancelButtonTitle);
+			return true;
+		}
+
 		// Async call to view 
 		public async Task<string> Show()
 		{
