@@ -90,7 +90,11 @@ namespace EvteVan
         {
             // Sizing runs once, on the first allocation with a real width; later resizes keep the
             // first button size.
-            if (isInitialized) return;
+            if (isInitialized)
+            {
+                base.OnSizeAllocated(width, height);
+                return;
+            }
 
             if (width > 0)
             {
