@@ -44,10 +44,18 @@ namespace EvteVan.ViewModels.Filters
             {
                 DateTime thisDay = DateTime.Now;
                 // A seven-character string without '/' leaves dateSplit with one element, and a
-                // part with no digits makes int.Parse throw.
+                // part with no digits cannot be parsed; both are invalid.
                 var dateSplit = date.Split('/');
+                if (dateSplit.Length < 2)
+                {
+                    return false;
+                }
                 var sMonth = Regex.Replace(dateSplit[0], "[^0-9]", "");
                 var sYear = Regex.Replace(dateSplit[1], "[^0-9]", "");
+                if (sMonth.Length == 0 || sYear.Length == 0)
+                {
+                    return false;
+                }
                 
                 if (int.Parse(sMonth) < 1 || int.Parse(sMonth) > 12)
                 {
