@@ -147,15 +147,17 @@ namespace EvteVan.ViewModels.Funding
             // starts unticked.
             this.Phone = connectionProfile != null && !string.IsNullOrEmpty(connectionProfile.Phone) ? connectionProfile.Phone : "";
 
-            // Name and phone are ticked exactly when they hold text, not from the profile's saved
-            // SendName or SendPhone flags.
-            this.Check2 = (!string.IsNullOrEmpty(this.Name) ? FontAwesomeIcons.CheckMark : FontAwesomeIcons.OpenBox);
-            this.Check2ClassId = (!string.IsNullOrEmpty(this.Name) ? "Check2CheckMark" : "Check2OpenBox");
+            // Name and phone are ticked when they hold text and, if a profile exists, its saved
+            // SendName or SendPhone flag is set.
+            var sendName = !string.IsNullOrEmpty(this.Name) && (connectionProfile == null || connectionProfile.SendName);
+            var sendPhone = !string.IsNullOrEmpty(this.Phone) && (connectionProfile == null || connectionProfile.SendPhone);
+            this.Check2 = (sendName ? FontAwesomeIcons.CheckMark : FontAwesomeIcons.OpenBox);
+            this.Check2ClassId = (sendName ? "Check2CheckMark" : "Check2OpenBox");
 
-            this.Check3 = (!string.IsNullOrEmpty(this.Phone) ? FontAwesomeIcons.CheckMark : FontAwesomeIcons.OpenBox);
-            this.Check3ClassId = (!string.IsNullOrEmpty(this.Phone) ? "Check3CheckMark" : "Check3OpenBox");
+            this.Check3 = (sendPhone ? FontAwesomeIcons.CheckMark : FontAwesomeIcons.OpenBox);
+            this.Check3ClassId = (sendPhone ? "Check3CheckMark" : "Check3OpenBox");
 
-            // Only the business-plan box comes from a saved flag; with no profile it starts
+            // The business-plan box comes only from its saved flag; with no profile it starts
             // unticked.
             this.Check4 = connectionProfile != null && connectionProfile.SendBp ? FontAwesomeIcons.CheckMark : FontAwesomeIcons.OpenBox;
             this.Check4ClassId = connectionProfile != null && connectionProfile.SendBp ? "Check4CheckMark" : "Check4OpenBox";
