@@ -197,7 +197,8 @@ namespace EvteVan.Tests
             Assert.Equal("Acme Bakery", ServerPlan(email).CompanyInfo.Name);
         }
 
-        // A failed sync keeps the sections and marks the icon; signing out then offers to sync them first.
+        // A failed sync keeps the sections and marks the icon; signing out then offers to sync them first, and
+        // cancelling keeps the user signed in with the sections queued.
         [Fact]
         public void AFailedSyncKeepsSectionsQueuedAndSignOutSyncsThemFirst()
         {
@@ -216,6 +217,11 @@ namespace EvteVan.Tests
 
                 Menu("Sign out");
                 Assert.Contains(AppResources.LogoutWarningMessage, Screen);
+                Answer(AppResources.ActionCancel);
+                Assert.DoesNotContain("(InitPage)", Screen);
+                Assert.Equal("2|", SecureStorageService.Instance.SectionsToUpload);
+
+                Menu("Sign out");
             }, reachable: true);
             Answer("OK");
             Assert.Contains(AppResources.SyncSuccessful, Screen);

@@ -198,6 +198,7 @@ namespace EvteVan.ViewModels
                             // Questions open only when the server check succeeds. Otherwise the
                             // returned message is shown and the current page stays.
                             Device.BeginInvokeOnMainThread(async () => {
+                                try {
                                 var openQuestions = await JalralioQuestions.OpenQuestionCategoriesAsync();
                                 if (openQuestions.Item1)
                                 {
@@ -206,6 +207,8 @@ namespace EvteVan.ViewModels
                                 else
                                 {
                                     await Application.Current.MainPage.DisplayAlert(AppResources.TextError, openQuestions.Item2, AppResources.ActionOk);
+                                }
+                                } catch (Exception) {
                                 }
                                 
                             });
@@ -433,6 +436,8 @@ namespace EvteVan.ViewModels
                             await Application.Current.MainPage.DisplayAlert(AppResources.SyncBusinessPlanFailed, AppResources.SyncFailed, AppResources.ActionOk);
                             return;
                         }
+                    } else {
+                        return;
                     }
                 }
 
