@@ -112,7 +112,10 @@ namespace EvteVan
         protected override void OnSizeAllocated(double width, double height)
         {
             if (isInitialized)
+            {
+                base.OnSizeAllocated(width, height);
                 return;
+            }
 
             if (width > 0 && yesButton != null && noButton != null)
             {
