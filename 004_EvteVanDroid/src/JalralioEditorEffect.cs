@@ -22,6 +22,7 @@ namespace EvteVan.Droid
     {
         EditText nativeTextField;
         JalralioEditor formsEditor;
+        Android.Graphics.Drawables.Drawable originalBackground;
 
         public JalralioEditorEffect()
         {
@@ -31,6 +32,7 @@ namespace EvteVan.Droid
         {
             nativeTextField = (Control as EditText);
             formsEditor = (Element as JalralioEditor);
+            originalBackground = nativeTextField.Background;
 
             if(formsEditor.LongPressEditEnabled) {
                 nativeTextField.LongClickable = true;
@@ -173,6 +175,7 @@ namespace EvteVan.Droid
                 nativeTextField.SetBackgroundResource(Resource.Drawable.borderLightGreenButton);
             }
             else {
+                nativeTextField.Background = originalBackground;
                 InitBackground();
                 nativeTextField.SetTextColor(formsEditor.TextColor.ToAndroid());
             }

@@ -99,6 +99,16 @@ namespace Android.Graphics.Drawables
 
         public int ResourceId { get; }
     }
+
+    public class ColorDrawable : Drawable
+    {
+        public ColorDrawable(Color color) : base(0)
+        {
+            Color = color;
+        }
+
+        public Color Color { get; }
+    }
 }
 
 namespace Android.Text

@@ -84,7 +84,7 @@ namespace Android.Views
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public (int Left, int Top, int Right, int Bottom) Padding { get; private set; }
-        public object Background { get; private set; }
+        public Drawable Background { get; set; }
         public LayerType LayerType { get; private set; }
         public bool Clickable { get; set; }
         public bool LongClickable { get; set; }
@@ -100,9 +100,9 @@ namespace Android.Views
 
         public void SetPadding(int left, int top, int right, int bottom) => Padding = (left, top, right, bottom);
 
-        public void SetBackgroundColor(Color color) => Background = color;
+        public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
 
-        public void SetBackgroundResource(int resid) => Background = resid;
+        public void SetBackgroundResource(int resid) => Background = new Drawable(resid);
 
         public void SetLayerType(LayerType layerType, Paint paint) => LayerType = layerType;
 
