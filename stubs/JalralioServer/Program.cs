@@ -1,5 +1,5 @@
 // Stand-in for the Jalralio backend (Http.BaseUrl): a small in-memory server that answers every call
-// that the API client in 001_Jalralio makes, written from those callers. Everything it answers is
+// that the API client in Jalralio makes, written from those callers. Everything it answers is
 // computed from what it stored; its reference lists come from seed.json.
 // Start: dotnet run --project stubs/JalralioServer -- --urls http://127.0.0.1:5080 [--min-version 9.0]
 // With --min-version, every response carries X-Jalralio-Min-Version, which the app's HandlerHeader reads.

@@ -1,5 +1,5 @@
 // Stands in for the PCLCrypto package (not served by any registry here): the members that
-// 002's HashyHash calls, handing on to System.Security.Cryptography.
+// Jalralio.Common's HashyHash calls, handing on to System.Security.Cryptography.
 using System;
 using System.Security.Cryptography;
 

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace EvteVan.Tests
 {
-    // The API client in 001 against the backend stand-in.
+    // The API client in Jalralio against the backend stand-in.
     [Collection("server")]
     public class ApiTests
     {
