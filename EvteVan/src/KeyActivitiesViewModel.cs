@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Reflection;
 using Jalralio.Common.Models;
 using Jalralio.Common.enums;
 using EvteVan.ViewModels;
@@ -110,9 +109,16 @@ namespace EvteVan
 
         private static KeyActivity copyActivity(KeyActivity activity)
         {
-            return (KeyActivity)typeof(object)
-                .GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(activity, null);
+            return new KeyActivity
+            {
+                Id = activity.Id,
+                Name = activity.Name,
+                Selected = activity.Selected,
+                IsDevelopmentArea = activity.IsDevelopmentArea,
+                EmployeeId = activity.EmployeeId,
+                CreatedAt = activity.CreatedAt,
+                UpdatedAt = activity.UpdatedAt
+            };
         }
 
         /// <summary>
