@@ -35,14 +35,14 @@ namespace EvteVan
 
             var isValid = e.NewTextValue.ToCharArray().All(char.IsDigit);
 
-            // Only text with a non-digit character reaches this path, so isValid is false here. For example,
-            // typing "a" after "12" is not all digits, and the text reverts to "12".
+            // Text with a non-digit character reverts. For example, typing "a" after "12" is not
+            // all digits, and the text reverts to "12".
             if (!isValid)
             {
                 // Setting Text here raises TextChanged again, this time with the restored value,
                 // which passes and stops the recursion.
                 var oldText = string.IsNullOrEmpty(e.OldTextValue) ? "" : e.OldTextValue;
-                ((JalralioEditor)sender).Text = isValid ? e.NewTextValue : oldText;
+                ((JalralioEditor)sender).Text = oldText;
             }
         }
     }
