@@ -116,9 +116,9 @@ namespace EvteVan
         }
 
         /// <summary>
-        /// Debts and assets are plain sums. Other types become a monthly figure: a day ×30, a week
-        /// ×4, a year ÷12, month and fixed as is, variable by its monthly cost. Example: 10 a day
-        /// plus 120 a year gives 300 + 10 = 310.
+        /// Debts and assets are plain sums. Other types become a monthly figure through
+        /// GetTotalCost: a day ×30, a week ×4, a year ÷12, month and fixed as is, variable by its
+        /// monthly cost. Example: 10 a day plus 120 a year gives 300 + 10 = 310.
         /// </summary>
         public string Total
         {
@@ -133,32 +133,8 @@ namespace EvteVan
                 }
                 else
                 {
-                    sum = 0;
                     suffix = AppResources.PersonalBudgetMonthlyTotal;
-                    foreach (var finance in Finances)
-                    {
-                        switch (finance.FrequencyOfFinance)
-                        {
-                            case FinanceFrequency.Day:
-                                sum += finance.DollarValue * 30;
-                                break;
-                            case FinanceFrequency.Week:
-                                sum += finance.DollarValue * 4;
-                                break;
-                            case FinanceFrequency.Month:
-                                sum += finance.DollarValue;
-                                break;
-                            case FinanceFrequency.Year:
-                                sum += finance.DollarValue / 12;
-                                break;
-                            case FinanceFrequency.Fixed:
-                                sum += finance.DollarValue;
-                                break;
-                            case FinanceFrequency.Variable:
-                                sum += finance.GetMonthlyCost();
-                                break;
-                        }
-                    }
+                    sum = Finances.GetTotalCost();
                 }
 
 
