@@ -170,9 +170,9 @@ namespace EvteVan
                 // marks the section for upload.
                 int order = 1;
 
-                foreach (var sorted in SortedItems)
+                foreach (SelectableItem sorted in SortedItems)
                 {
-                    var item = BusinessPlan.Channels.FirstOrDefault(c => c.ValueCode == ((SelectableItem)sorted).Code);
+                    var item = BusinessPlan.Channels.FirstOrDefault(c => c.ValueCode == sorted.Code);
                     if (item != null)
                     {
                         item.OrderList = order;
