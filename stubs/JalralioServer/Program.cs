@@ -78,8 +78,10 @@ namespace JalralioServer
             }
 
             // Accounts
-            app.MapGet("/users/sign_up.json", (string email, string password, string validate) =>
+            app.MapPost("/users/sign_up.json", async (HttpContext c, string validate) =>
             {
+                var form = await c.Request.ReadFormAsync();
+                string email = form["email"], password = form["password"];
                 var errors = Check(email, password);
                 if (errors.HasValues)
                     return Json(new JObject { ["success"] = false, ["errors"] = errors }, 422);

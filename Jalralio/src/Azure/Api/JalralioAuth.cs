@@ -145,8 +145,8 @@ namespace Jalralio.Azure.Api
                 email = Uri.EscapeDataString(email.ToLower());
                 password = Uri.EscapeDataString(password);
 
-                string url = Http.BaseUrl + "users/sign_up.json?email=" + email + "&password=" + password;
-                var signUpResponse = await Http.Instance.GetAsync(url);
+                string url = Http.BaseUrl + "users/sign_up.json";
+                var signUpResponse = await Http.Instance.PostAsync(url, new StringContent("email=" + email + "&password=" + password, Encoding.UTF8, "application/x-www-form-urlencoded"));
                 string strResponse = await signUpResponse.Content.ReadAsStringAsync();
                 NeedsUpdate.CreateException(strResponse);
                 if (signUpResponse.IsSuccessStatusCode)
@@ -377,8 +377,8 @@ namespace Jalralio.Azure.Api
             {
                 string rawPassword = WebUtility.UrlEncode(password);
                 string rawEmail = WebUtility.UrlEncode(email);
-                string url = Http.BaseUrl + "users/sign_up.json?validate=true&email=" + rawEmail + "&password=" + rawPassword;
-                var response = await Http.Instance.GetAsync(url);
+                string url = Http.BaseUrl + "users/sign_up.json?validate=true";
+                var response = await Http.Instance.PostAsync(url, new StringContent("email=" + rawEmail + "&password=" + rawPassword, Encoding.UTF8, "application/x-www-form-urlencoded"));
                 string strResponse = await response.Content.ReadAsStringAsync();
                 NeedsUpdate.CreateException(strResponse);
                 SingUpResponse singUpResponse = JsonConvert.DeserializeObject<SingUpResponse>(strResponse);
