@@ -2,7 +2,7 @@ using System; using System.Collections.Generic; using System.Linq; using System.
                     KeyActivities = await ActivitiesLoader.GetKeyActivities(studentId), CompanyCosts = await ActivitiesLoader.GetCompanyCosts(studentId), CompanyAssets = await ActivitiesLoader.GetCompanyAssets(studentId), CompanyDebts = await ActivitiesLoader.GetCompanyDebts(studentId), ActivitiesOverview = await GetActivities(studentId)
                 };
                 // Derived from plan.Products, so it must run after the initializer has loaded
-                // products; with null products this throws and the whole plan becomes null.
+                // products; with null products the incomes are null too.
                 plan.CompanyIncomes = ActivitiesLoader.GetCompanyIncomes(plan.Products);  // this method should run after the products had been loaded
                 return plan;
             }
@@ -75,8 +75,7 @@ using System; using System.Collections.Generic; using System.Linq; using System.
         internal static async Task<List<Debt>> GetPersonalDebts(int studentId, bool returnAll = false)
         {
             var debts = await Http.Get<List<Debt>>($"students/{studentId}/debts.json");
-            // Unlike the other personal lists there is no null check before filtering.
-            return returnAll ? debts : debts.FindAll(c => c.Amount > 0);
+            return returnAll || debts == null ? debts : debts.FindAll(c => c.Amount > 0);
         }
 
         internal static async Task<Industry> GetMarketAnalysis(int studentId)
@@ -105,8 +104,8 @@ using System; using System.Collections.Generic; using System.Linq; using System.
             if (data == null)
                 return null;
             // Keeps at most the first three competitors by Id; GetCompetitors sorts before this
-            // takes them.
-            data.Competitors = new List<Competitor>((await GetCompetitors(studentId)).Take(3));
+            // takes them. With no competitor list the analysis keeps an empty one.
+            data.Competitors = new List<Competitor>((await GetCompetitors(studentId))?.Take(3) ?? Enumerable.Empty<Competitor>());
 
             return data;
         }
@@ -169,12 +168,14 @@ using System; using System.Collections.Generic; using System.Linq; using System.
         {
             var categories = await GetCategories(studentId);
             var items = await Http.Get<List<Product>>($"companies/{studentId}/items.json");
+            if (items == null)
+                return null;
             // Products without a name are dropped unless returnAll is set.
             var products = returnAll ? items : items.FindAll(p => !string.IsNullOrEmpty(p.Name));
             foreach (var product in products)
             {
                 // CategoryName stays null when no category matches CategoryId.
-                product.CategoryName = categories.Find(c => c.Id == product.CategoryId)?.Name;
+                product.CategoryName = categories?.Find(c => c.Id == product.CategoryId)?.Name;
             }
             return products;
         }
@@ -238,7 +239,7 @@ using System; using System.Collections.Generic; using System.Linq; using System.
             var empResponsibilities = await GetEmployeesResponsibilities(studentId, returnAll);
             foreach (var activity in responsibilities)
             {
-                var employee = empResponsibilities.Find(e => e.ResponsibilityId == activity.Id);
+                var employee = empResponsibilities?.Find(e => e.ResponsibilityId == activity.Id);
                 // -1 marks an activity with no assigned employee; the first matching assignment
                 // wins.
                 activity.EmployeeId = employee?.EmployeeId ?? -1;
@@ -263,7 +264,7 @@ using System; using System.Collections.Generic; using System.Linq; using System.
         {
             // Only items flagged SelectedAsProfitableItem become incomes, with amount, code, name
             // and frequency copied from the product.
-            return products.FindAll(p => p.SelectedAsProfitableItem).Select(p => new Income
+            return products?.FindAll(p => p.SelectedAsProfitableItem).Select(p => new Income
             {
                 Amount = p.ProfitAmount,
                 Code = p.Code,
@@ -281,8 +282,7 @@ using System; using System.Collections.Generic; using System.Linq; using System.
         internal static async Task<List<Debt>> GetCompanyDebts(int studentId, bool returnAll = false)
         {
             var debts = await Http.Get<List<Debt>>($"companies/{studentId}/debts.json");
-            // Unlike the other company lists there is no null check before filtering.
-            return returnAll ? debts : debts.FindAll(c => c.Amount > 0);
+            return returnAll || debts == null ? debts : debts.FindAll(c => c.Amount > 0);
         }
     }
 }
