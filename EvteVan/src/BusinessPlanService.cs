@@ -470,11 +470,11 @@ namespace EvteVan
                             var completedTask = await Task.WhenAny(taskDictionary.Keys);
 
                             // Each key is a task that Task.WhenAny has just returned as completed,
-                            // so reading Result does not block. A false result puts that section
-                            // on the retry list. A task that faulted rethrows here and ends the
-                            // whole pass in the catch blocks below, and the stored list is then
-                            // left as it was.
-                            if (!completedTask.Result) // if false, this task failed
+                            // so awaiting it does not block. A false result puts that section
+                            // on the retry list. A task that faulted rethrows its own exception
+                            // here and ends the whole pass in the catch blocks below, and the
+                            // stored list is then left as it was.
+                            if (!await completedTask) // if false, this task failed
                                 uploadFailures.Add(taskDictionary[completedTask]);
 
                             taskDictionary.Remove(completedTask);
@@ -507,11 +507,11 @@ namespace EvteVan
         }
 
         /// <summary>
-        /// This is async void, so callers cannot await it and any exception it throws escapes past
-        /// their catch blocks. It needs BusinessPlan and its ActivitiesOverview to be non-null. The
+        /// Callers do not await it, so an exception it throws stays in its task and does not end
+        /// the upload pass. It needs BusinessPlan and its ActivitiesOverview to be non-null. The
         /// completion date is stored as a UTC date string in the form "yyyy-MM-dd".
         /// </summary>
-        private async void SaveCompletedActivity(int studentId, Activity.ActivityType type)
+        private async Task SaveCompletedActivity(int studentId, Activity.ActivityType type)
         {
             var activity = BusinessPlan.ActivitiesOverview.Find(a => (a.Type).Equals(type));
 
@@ -526,7 +526,7 @@ namespace EvteVan
         /// This works like SaveCompletedActivity, except that a null or unsuccessful response shows
         /// an error alert on the main thread.
         /// </summary>
-        private async void SaveCompletedActivityAnalysis(int studentId, Activity.ActivityType type)
+        private async Task SaveCompletedActivityAnalysis(int studentId, Activity.ActivityType type)
         {
             var activity = BusinessPlan.ActivitiesOverview.Find(a => (a.Type).Equals(type));
 

@@ -281,9 +281,15 @@ namespace EvteVan.Tests
         public void ANewerMinimumVersionOffersTheStore()
         {
             SignIn(NewAccount());
+            Menu("Business Plan");
+            QueueCompanyName("Acme Bakery");
             Server.MinVersion = "9.0";
             try
             {
+                // A sync whose upload the server refuses for the old version offers the store, as a start does.
+                Tap("offline_ok.png");
+                Assert.Contains(AppResources.TextUpdateError, Screen);
+                Answer(AppResources.ActionCancel);
                 Launch();
             }
             finally
