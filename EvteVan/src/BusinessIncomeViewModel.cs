@@ -14,7 +14,7 @@ namespace EvteVan
         /// </summary>
         public async override Task InitAsync()
         {
-            BaseFinanceUtils.Localize(FinanceType.PersonalIncome, BusinessPlan.PersonalIncomes);
+            BaseFinanceUtils.Localize(FinanceType.BusinessIncome, BusinessPlan.CompanyIncomes);
             Finances = BusinessPlan.CompanyIncomes.Select(personalIncomes => new FinanceModel(personalIncomes)).ToList();
         }
 

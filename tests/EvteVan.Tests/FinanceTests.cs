@@ -257,7 +257,7 @@ namespace EvteVan.Tests
         [Fact]
         public void BusinessStatementsShowTheProductsChosenAsIncomeLessCostsAndAssetsLessDebts()
         {
-            var email = NewAccount();
+            var email = ProductsMarketingTests.MarketAnalysedAccount();
             Saved(email, new List<Cost> { new Cost { Code = "rent", Amount = 1000, Frequency = 2 }, new Cost { Code = "utilities", Amount = 10, Frequency = 0 } }, BpSection.CompanyCosts);
             // Pie was taken off the income list: it keeps its profit but no longer counts.
             Saved(email, new List<Product>
@@ -269,8 +269,20 @@ namespace EvteVan.Tests
             Saved(email, new List<Asset> { new Asset { Code = "cash", Amount = 5000 }, new Asset { Code = "equipment", Amount = 3000 } }, BpSection.CompanyAssets);
             Saved(email, new List<Debt> { new Debt { Code = "business_loan", Amount = 2000 } }, BpSection.CompanyDebts);
             SignInWithBusinessFinanceOpen(email);
+            // Bread renamed on its product card keeps its profit under the new name.
+            Tap("Products and Services");
+            Tap("EDIT");
+            Tap("Food");
+            Do($"tap {Line("Bread") + 3}");
+            Do($"type {Line("What is it called?") + 1} Rye bread");
+            Type("0.00", "3");
+            Do($"pick {Line("[0 Item")} 0");
+            Tap("SAVE");
+            Tap("Done");
+            Do("back");
             Tap("Business Finance");
             Card("Business Income");
+            Assert.Contains("Rye bread", Screen);
             Do("back");
 
             Card("Income Statement");

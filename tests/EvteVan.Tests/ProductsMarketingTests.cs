@@ -21,7 +21,7 @@ namespace EvteVan.Tests
 
         // An account whose market analysis is complete, saved through the API as the app saves it;
         // then the caller's own earlier sections.
-        static string MarketAnalysedAccount(Action<Student, BusinessPlan> more = null)
+        internal static string MarketAnalysedAccount(Action<Student, BusinessPlan> more = null)
         {
             var email = NewAccount();
             var student = Api(() => JalralioAuth.LoginAsync(email, "Secret123"));
