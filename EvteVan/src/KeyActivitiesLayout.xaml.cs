@@ -103,7 +103,7 @@ namespace EvteVan
                 {
                     var element = new KeyActivityRow();
                     element.SetKeyActivities(keyElement, employees);
-                    view.keyActivitiesToBeLoaded.Add(keyElement.Name, element);
+                    view.keyActivitiesToBeLoaded[keyElement.Name ?? string.Empty] = element;
                 }
             }
 

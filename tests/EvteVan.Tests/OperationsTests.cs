@@ -150,6 +150,12 @@ namespace EvteVan.Tests
             plan = ServerPlan();
             Assert.Equal(new[] { "Alice" }, plan.Team.FindAll(e => e.Selected).Select(e => e.Name));
             Assert.Empty(plan.KeyActivities);
+
+            // Two activities whose names are blank share one row, as two of the same name do.
+            var blank = new List<KeyActivity> { new KeyActivity { Name = " ", EmployeeId = plan.Team[0].Id }, new KeyActivity { Name = " ", EmployeeId = plan.Team[0].Id } };
+            Assert.True(Api(() => JalralioBusinessPlan.UpdateSection(plan.StudentId, blank, BpSection.KeyActivities)));
+            OpenCard(email, 2);
+            Assert.StartsWith("== Key Activities ==", Screen);
         }
 
         [Fact]
