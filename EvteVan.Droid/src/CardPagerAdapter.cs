@@ -96,7 +96,7 @@ namespace EvteVan.Droid
                 checkmark.Visibility = ViewStates.Visible;
                 startActivityButton.SetText(TranslationManager.Translate(TranslationManager.KeyTextEdit).ToUpper(), TextView.BufferType.Normal);
                 startActivityButton.SetTextColor(JalralioColors.JalralioGreen.ToAndroid());
-                startActivityButton.SetBackgroundResource(2131165328);
+                startActivityButton.SetBackgroundResource(Resource.Drawable.borderRoundedLightGreenButton);
             }
             else if(card.CanStartActivity) {
                 startActivityButton.SetText(TranslationManager.Translate(TranslationManager.KeyTextStart).ToUpper(), TextView.BufferType.Normal);

@@ -57,7 +57,7 @@ namespace EvteVan.Droid
 
             // A transparent Forms background lets the drawable show.
             formsEditor.BackgroundColor = Color.Transparent;
-            nativeTextField.SetBackgroundResource(2131165328);
+            nativeTextField.SetBackgroundResource(Resource.Drawable.borderRoundedLightGreenButton);
             nativeTextField.SetPadding(30, 30, 30, 30);
         }
 

@@ -24,6 +24,7 @@ namespace EvteVan
             ViewModel = viewModel;
             this.BindingContext = ViewModel;
             var content = new SignUpDetailsLayout();
+            content.ContinueButton.Clicked += SignUpButton_Clicked;
 
 
             // This recognizer is not attached to any view here, so the handler only runs if

@@ -31,10 +31,10 @@ namespace EvteVan.UI.Pages.Popup_Pages
 				RowDefinitions =
 				{
 					new RowDefinition { Height = App.ScreenWidth * 0.05},
-					new RowDefinition { Height = GridLength.Auto },
+					new RowDefinition { Height = GridLength.Star },
 					new RowDefinition { Height = App.ScreenWidth * 0.01 },
 					new RowDefinition { Height = GridLength.Auto },
-					new RowDefinition { Height = GridLength.Star },
+					new RowDefinition { Height = GridLength.Auto },
 				},
 				Children =
 				{
@@ -57,7 +57,8 @@ namespace EvteVan.UI.Pages.Popup_Pages
 				}
 			};
 			// Children are indexed by insertion order: 0 is the video in row 1, 1 is the close
-			// button in row 3. Reordering the initializer breaks this placement.
+			// button in row 3. Reordering the initializer breaks this placement. The video's row
+			// takes only the height the other rows leave, so the button stays on screen.
 			Grid.SetRow(((Grid)this.Content).Children[0], 1);
 			Grid.SetColumn(((Grid)this.Content).Children[0], 0);
 
